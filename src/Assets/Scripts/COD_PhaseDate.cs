@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class COD_PhaseDate : MonoBehaviour 
+{
+	public int number;
+}

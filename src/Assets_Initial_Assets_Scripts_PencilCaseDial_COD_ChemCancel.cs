@@ -1,0 +1,15 @@
+using UnityEngine;
+
+[System.Serializable]
+public class COD_ChemCancel : MonoBehaviour {
+	
+	private COD_ChemSheet mgr;
+	
+	public void Start () {
+		mgr = transform.parent.parent.GetComponent(typeof(COD_ChemSheet)) as COD_ChemSheet;
+	}
+	
+	public void Actions () {
+		mgr.Cancel();
+	}
+}

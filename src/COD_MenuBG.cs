@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class COD_MenuBG : MonoBehaviour
+{
+    public void Update()
+    {
+        transform.Rotate(Vector3.down*3*Time.deltaTime);
+    }
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+[System.Serializable]
+public class COD_DoorTo3 : MonoBehaviour
+{
+	public GameObject loadingScreen;
+	public string error;
+	private Transform errorSound;
+	private COD_TextManager textMgr;
+	public void Start()
+	{
+		textMgr = (COD_TextManager)GameObject.Find("Subtitles").GetComponent(typeof(COD_TextManager));
+		errorSound = ((Component)this).transform.FindChild("ErrorSound");
+	}
+	public void Trigger()
+	{
+		if (PlayerPrefs.GetInt("CRComplete") == 1)
+		{
+			PlayerPrefs.SetFloat("L3CX", 0);
+			PlayerPrefs.SetFloat("L3CY", 0);
+			loadingScreen = (GameObject)Object.Instantiate(loadingScreen, new Vector3(0, -200, -39), Quaternion.identity);
+			COD_LoadScreen _loadScreen = loadingScreen.GetComponent<COD_LoadScreen>();
+			StartCoroutine(_loadScreen.Load(3, ((Component)this).audio.clip.length));
+			((Component)this).audio.volume = 0.01f * COD_GameManager.soundVolume;
+			((Component)this).audio.Play();
+		}
+		else
+		{
+			textMgr.ChangeText(error, 3);
+			((Component)errorSound).audio.volume = COD_GameManager.soundVolume;
+			((Component)errorSound).audio.Play();
+		}
+	}
+}

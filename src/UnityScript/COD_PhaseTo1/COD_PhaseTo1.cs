@@ -1,0 +1,73 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+public class COD_PhaseTo1 : MonoBehaviour
+{
+	private GameObject mainCam;
+	private COD_SphericalCamera mainCamScr;
+	private bool phasing;
+	public GameObject whiteOut;
+	private float alpha;
+	private GameObject music;
+	private COD_MusicController musicScr;
+	public void Start()
+	{
+		mainCam = GameObject.FindWithTag("MainCamera");
+		mainCamScr = (COD_SphericalCamera)mainCam.GetComponent(typeof(COD_SphericalCamera));
+		whiteOut.transform.position = new Vector3(0, -200, -38);
+		whiteOut.renderer.material.color = Color.white;
+		int _alpha = 0;
+		Color _colorTemp = whiteOut.renderer.material.color;
+		_colorTemp.a = _alpha;
+		whiteOut.renderer.material.color = _colorTemp;
+	}
+	public void Trigger()
+	{
+		if (!phasing)
+		{
+			mainCamScr.rotOverride = true;
+			mainCamScr.rotationY = 12.8f;
+			mainCamScr.rotationX = 358.6f;
+			alpha = 0;
+			whiteOut.renderer.enabled = true;
+			whiteOut.collider.enabled = true;
+			phasing = true;
+			StartCoroutine(Phase());
+		}
+	}
+	public IEnumerator Phase()
+	{
+		PlayerPrefs.SetFloat("L1CX", 0);
+		PlayerPrefs.SetFloat("L1CY", 0);
+		PlayerPrefs.SetInt("Level1Phase", 1);
+		PlayerPrefs.Save();
+		music = GameObject.Find("MusicMgr");
+		if ((UnityEngine.Object)music != (UnityEngine.Object)null)
+		{
+			musicScr = (COD_MusicController)music.GetComponent(typeof(COD_MusicController));
+			StartCoroutine(musicScr.ChangeModifier(0));
+		}
+		((Component)this).audio.volume = 0.01f * COD_GameManager.soundVolume;
+		((Component)this).audio.Play();
+		yield return new WaitForSeconds(((Component)this).audio.clip.length);
+		Application.LoadLevel(1);
+	}
+	public void Update()
+	{
+		if (phasing)
+		{
+			Color _colorTemp = whiteOut.renderer.material.color;
+			_colorTemp.a = alpha;
+			whiteOut.renderer.material.color = _colorTemp;
+			alpha += 0.35f * Time.deltaTime;
+			alpha = Mathf.Clamp(alpha, 0, 1);
+			mainCam.camera.fieldOfView = Mathf.Lerp(mainCam.camera.fieldOfView, 0, 5 * alpha * Time.deltaTime);
+			if (alpha == 1)
+			{
+				phasing = false;
+				mainCam.camera.fieldOfView = 45;
+			}
+		}
+	}
+}

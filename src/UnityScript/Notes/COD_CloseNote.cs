@@ -1,0 +1,11 @@
+using UnityEngine;
+
+[System.Serializable]
+public class COD_CloseNote : MonoBehaviour
+{
+	public Transform pScr;
+	public void Actions()
+	{
+		((Component)pScr).SendMessage("Close");
+	}
+}

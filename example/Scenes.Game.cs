@@ -1,0 +1,91 @@
+// The objects every scene of the game shares: the GameManager with its prefabs, subtitles and the camera fader.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	// The GameManager prefab COD_StartSystem instantiates, with the confirmation window and the three level managers.
+	public static GameObject GameManagerPrefab()
+	{
+		COD_GameManager gm = Add<COD_GameManager>(Prefab("GameManager"));
+		gm.cSPrefab = ConfirmationPrefab();
+		gm.iMgrPrefab = InventoryManagerPrefab();
+		gm.nMgrPrefab = NoteManagerPrefab();
+		gm.oMgrPrefab = OptionsManagerPrefab();
+		return gm.gameObject;
+	}
+
+	// A scene's GameManager as COD_StartSystem leaves it (a live copy of the prefab).
+	public static COD_GameManager GameManager()
+	{
+		GameObject gm = (GameObject)Object.Instantiate(GameManagerPrefab());
+		gm.name = "GameManager";
+		return gm.GetComponent<COD_GameManager>();
+	}
+
+	public static GameObject ConfirmationPrefab()
+	{
+		GameObject go = Quad("ConfirmationScreen");
+		COD_ConfirmationScreen cs = Fill(Add<COD_ConfirmationScreen>(go));
+		cs.textWrapper = Add<COD_TextSize>(go);
+		cs.textWrapper.lineLength = 30;
+		cs.exitGame = "Are you sure you want to exit?";
+		cs.newGame = "Start a new game? Your progress will be lost.";
+		cs.yes.tag = cs.no.tag = "interact";
+		Add<BoxCollider>(cs.yes.gameObject);
+		Add<BoxCollider>(cs.no.gameObject);
+		return go;
+	}
+
+	public static COD_TextManager Subtitles()
+	{
+		GameObject go = Obj("Subtitles");
+		COD_TextManager tm = Fill(Add<COD_TextManager>(go));
+		tm.textMesh.transform.parent = tm.contents;
+		tm.textWrap = Add<COD_TextSize>(go);
+		tm.textWrap.lineLength = 40;
+		return tm;
+	}
+
+	// "TransitionManager": the fader COD_FadeCamera cross-fades with, and the back button it makes.
+	public static COD_FadeCamera TransitionManager()
+	{
+		COD_FadeCamera fc = Add<COD_FadeCamera>(Quad("TransitionManager"));
+		GameObject back = Quad("BackButton", holder.transform, "interact");
+		Add<COD_BackButton>(back);
+		fc.backButton = back;
+		return fc;
+	}
+
+	public static GameObject InventoryManagerPrefab()
+	{
+		COD_InvManager im = Fill(Add<COD_InvManager>(Prefab("InventoryManager")));
+		im.tileArray = new Transform[8];
+		im.itemDB = Add<COD_ItemDatabase>(Obj("ItemDB", im.transform));
+		GameObject tile = Quad("Tile", holder.transform, "interact");
+		Add<AudioSource>(tile);
+		COD_InvTile it = Fill(Add<COD_InvTile>(tile));
+		it.crosshairPrefab = Quad("Crosshair", holder.transform);
+		im.tilePrefab = tile;
+		return im.gameObject;
+	}
+
+	public static GameObject NoteManagerPrefab()
+	{
+		COD_NoteManager nm = Fill(Add<COD_NoteManager>(Prefab("NoteManager")));
+		Add<BoxCollider>(nm.fader.gameObject);
+		Obj("Notes", nm.ifc);
+		Add<COD_NoteDB>(Obj("NoteDB", nm.transform)).notes = new GameObject[0];
+		GameObject button = Quad("NoteButton", holder.transform, "interact");
+		COD_NoteButton nb = Fill(Add<COD_NoteButton>(button));
+		COD_Note note = Fill(Add<COD_Note>(Obj("Note", holder.transform)));
+		Add<COD_CloseNote>(Quad("Close", note.transform, "interact")).pScr = note.transform;
+		nb.standardPrefab = note.gameObject;
+		nm.notePrefab = button;
+		return nm.gameObject;
+	}
+
+	public static GameObject OptionsManagerPrefab()
+	{
+		return Fill(Add<COD_OptionsManager>(Prefab("OptionsManager"))).gameObject;
+	}
+}

@@ -72,7 +72,8 @@ public static partial class Scenes
 	public static GameObject NoteManagerPrefab()
 	{
 		COD_NoteManager nm = Fill(Add<COD_NoteManager>(Prefab("NoteManager")));
-		Add<BoxCollider>(nm.fader.gameObject);
+		foreach (Transform part in new[] { nm.cnr_LT, nm.cnr_LB, nm.cnr_RT, nm.cnr_RB, nm.edg_L, nm.edg_R, nm.edg_T, nm.edg_B, nm.centre, nm.bg, nm.bSh, nm.tSh, nm.close }) part.parent = nm.ifc;
+		Add<BoxCollider>(nm.fader.gameObject).enabled = nm.fader.renderer.enabled = false;
 		Obj("Notes", nm.ifc);
 		Add<COD_NoteDB>(Obj("NoteDB", nm.transform)).notes = new GameObject[0];
 		GameObject button = Quad("NoteButton", holder.transform, "interact");

@@ -1,0 +1,27 @@
+// Notes: raw notes, and a room whose NoteManager pane opens from its button and closes from its close mark.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	public static GameObject RawNote(string id, GameObject own = null)
+	{
+		COD_RawNote raw = Add<COD_RawNote>(Prefab("Raw" + id));
+		raw.ID = id; raw.title = "Title " + id; raw.body = "Body " + id; raw.nonStandardPrefab = own;
+		return raw.gameObject;
+	}
+
+	// Level 1 (cameras, subtitles) and the GameManager, whose NoteManager prefab gets its open button, its close mark and a NoteDB of these notes.
+	public static COD_GameManager NotesRoom(params GameObject[] notes)
+	{
+		Host.RegisterLevel(1, () => { MainCamera(true); UiCamera(); Subtitles(); });
+		COD_GameManager gm = GameManager();
+		COD_NoteManager nm = gm.nMgrPrefab.GetComponent<COD_NoteManager>();
+		nm.button.tag = nm.close.tag = "interact";
+		Add<COD_MenuOpen>(nm.button.gameObject);
+		Add<BoxCollider>(nm.button.gameObject);
+		Add<COD_CloseNotes>(nm.close.gameObject);
+		Add<BoxCollider>(nm.close.gameObject);
+		nm.transform.FindChild("NoteDB").GetComponent<COD_NoteDB>().notes = notes;
+		return gm;
+	}
+}

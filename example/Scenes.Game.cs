@@ -31,8 +31,14 @@ public static partial class Scenes
 		cs.exitGame = "Are you sure you want to exit?";
 		cs.newGame = "Start a new game? Your progress will be lost.";
 		cs.yes.tag = cs.no.tag = "interact";
-		Add<BoxCollider>(cs.yes.gameObject);
-		Add<BoxCollider>(cs.no.gameObject);
+		foreach (Transform b in new[] { cs.yes, cs.no })
+		{
+			Add<BoxCollider>(b.gameObject);
+			b.localPosition = new Vector3(b == cs.yes ? -1 : 1, -1, 0);
+			COD_MenuButton mb = Add<COD_MenuButton>(b.gameObject);
+			mb.manager = go.transform;
+			mb.func = b == cs.yes ? "Confirm" : "Close";
+		}
 		return go;
 	}
 

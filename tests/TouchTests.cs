@@ -1,0 +1,45 @@
+using UnityEngine;
+using Xunit;
+
+public class TouchTests
+{
+	class Probe : MonoBehaviour { public string log = ""; void Actions() { log += "A"; } void Release() { log += "R"; } void Trigger() { log += "T"; } }
+
+	static Probe P(GameObject go) { return go.AddComponent<Probe>(); }
+
+	static void Touch(TouchPhase phase, Vector2 at, Vector2 delta = default) { Host.SetTouches(new Touch(phase, at, delta, 1 / 60f)); Host.Step(); }
+
+	[Fact]
+	public void G1_TouchesBecomeMessagesOnTheObjectHit()
+	{
+		COD_GameManager gm = Scenes.Room();
+		Vector2 left = new Vector2(200, 384), right = new Vector2(850, 300);
+		Probe ui = P(Scenes.Quad("Button", null, "interact")), door = P(Scenes.At("interact", left)), piece = P(Scenes.At("envInteract", right));
+		ui.transform.position = new Vector3(-4, -200, 0);
+		Scenes.Tap(Scenes.ScreenPoint(GameObject.FindWithTag("secondaryCamera").camera, ui.transform.position));
+		Assert.Equal("AR", ui.log);
+		Assert.Equal("", door.log);
+		Object.Destroy(ui.gameObject);
+		Host.Step();
+		Scenes.Tap(left);
+		Assert.Equal("T", door.log);
+		Touch(TouchPhase.Began, left);
+		Assert.True(gm.targetBG);
+		Touch(TouchPhase.Moved, left + new Vector2(30, -20), new Vector2(30, -20));
+		Assert.Equal(new Vector2(-30, 20), gm.dM);
+		Assert.True(new Vector2(-30 / 10.24f, 20 / 7.68f) == gm.nDM);
+		Assert.Equal(gm.dM, COD_GameManager.dragVel);
+		Touch(TouchPhase.Ended, left + new Vector2(30, -20));
+		Assert.Equal("T", door.log);
+		Assert.False(gm.targetBG);
+		Assert.Equal(new Vector2(0, 0), gm.dM);
+		Scenes.Tap(right);
+		Assert.Equal("AR", piece.log);
+		gm.gameObject.SendMessage("DisableControls");
+		Scenes.Tap(right);
+		Assert.Equal("AR", piece.log);
+		gm.gameObject.SendMessage("EnableControls");
+		Scenes.Tap(right);
+		Assert.Equal("ARAR", piece.log);
+	}
+}

@@ -42,4 +42,39 @@ public class TouchTests
 		Scenes.Tap(right);
 		Assert.Equal("ARAR", piece.log);
 	}
+
+	[Fact]
+	public void G2_BackgroundDragsTurnTheCameraWithinItsPitchAndAreSaved()
+	{
+		COD_SphericalCamera sc = null;
+		Scenes.Room(() =>
+		{
+			sc = Camera.main.gameObject.AddComponent<COD_SphericalCamera>();
+			sc.minY = -20; sc.maxY = 20; sc.sensitivityX = sc.sensitivityY = 0.1f;
+			Transform walls = Scenes.Quad("Walls", null, "sphere").transform;
+			walls.position = new Vector3(0, 0, 10);
+			walls.localScale = new Vector3(100, 100, 1);
+		});
+		Assert.Equal(0, sc.rotationX);
+		Scenes.Drag(new Vector2(800, 600), new Vector2(600, 100));
+		Assert.Equal(20, sc.rotationX, 3);
+		Assert.Equal(20, sc.rotationY, 3);
+		Host.Run(1);
+		Assert.Equal(340, sc.transform.localEulerAngles.x, 1);
+		Assert.Equal(20, sc.transform.localEulerAngles.y, 1);
+		sc.SendMessage("DisableRotation");
+		Scenes.Drag(new Vector2(800, 600), new Vector2(900, 600));
+		Assert.Equal(20, sc.rotationX, 3);
+		sc.transform.localEulerAngles = new Vector3(0, 90, 0);
+		sc.SendMessage("EnableRotation");
+		Assert.Equal(20, sc.transform.localEulerAngles.y, 1);
+		Scenes.Drag(new Vector2(800, 600), new Vector2(900, 600));
+		Assert.Equal(10, sc.rotationX, 3);
+		sc.SendMessage("SaveCameraPosition", 1);
+		Application.LoadLevel(1);
+		Host.Step();
+		Assert.Equal(10, sc.rotationX, 3);
+		Assert.Equal(20, sc.rotationY, 3);
+		Assert.Equal(10, sc.transform.localEulerAngles.y, 1);
+	}
 }

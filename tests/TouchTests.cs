@@ -77,4 +77,36 @@ public class TouchTests
 		Assert.Equal(20, sc.rotationY, 3);
 		Assert.Equal(10, sc.transform.localEulerAngles.y, 1);
 	}
+
+	[Fact]
+	public void G6_AnItemDraggedOntoTheObjectThatNeedsItIsUsedUp()
+	{
+		Scenes.Room();
+		COD_InvManager inv = GameObject.Find("InventoryManager").GetComponent<COD_InvManager>();
+		foreach (string n in new[] { "Gum", "Key" })
+		{
+			COD_Item it = Scenes.Obj(n).AddComponent<COD_Item>();
+			it.itemName = n; it.combinations = new string[0]; it.products = new GameObject[0];
+			it.SendMessage("Pickup");
+		}
+		Vector2 at = new Vector2(800, 400);
+		COD_FullInteract safe = Scenes.At("interact", at).AddComponent<COD_FullInteract>();
+		safe.itemNeeded = true; safe.reqItem = "Key"; safe.text = safe.fText = ""; safe.text2 = "It opens.";
+		safe.target = Scenes.Quad("Lid", safe.transform);
+		Host.Step();
+		Camera ui = GameObject.FindWithTag("secondaryCamera").camera;
+		Transform gum = inv.tileArray[0], key = inv.tileArray[1];
+		Scenes.Drag(Scenes.ScreenPoint(ui, gum.position), at);
+		Host.Step();
+		Assert.True(safe.target);
+		Assert.Same(gum, inv.tileArray[0]);
+		Scenes.Drag(Scenes.ScreenPoint(ui, key.position), at);
+		Host.Run(1.5f);
+		Assert.False(safe.target);
+		Assert.Equal("It opens.", GameObject.Find("Subtitles").GetComponent<COD_TextManager>().textMesh.text);
+		Assert.False(key);
+		Assert.False(inv.tileArray[1].GetComponent<COD_InvTile>().itemSet);
+		Assert.Equal("Gum", PlayerPrefs.GetString("item0"));
+		Assert.False(PlayerPrefs.HasKey("item1"));
+	}
 }

@@ -24,4 +24,15 @@ public static partial class Scenes
 		go.transform.position = Camera.main.ScreenPointToRay(screen).GetPoint(depth);
 		return go;
 	}
+
+	// A close view the camera fades to: hidden until shown (COD_HidePlanes), with its CamPos and one plane.
+	public static Transform View(string name, Vector3 at, string tag = null)
+	{
+		Transform view = Obj(name, null, tag).transform;
+		view.position = at;
+		Add<COD_HidePlanes>(view.gameObject);
+		Obj("CamPos", view).transform.localPosition = new Vector3(0, 0, -2);
+		Quad("Plane", view);
+		return view;
+	}
 }

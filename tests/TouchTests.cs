@@ -16,7 +16,7 @@ public class TouchTests
 		Vector2 left = new Vector2(200, 384), right = new Vector2(850, 300);
 		Probe ui = P(Scenes.Quad("Button", null, "interact")), door = P(Scenes.At("interact", left)), piece = P(Scenes.At("envInteract", right));
 		ui.transform.position = new Vector3(-4, -200, 0);
-		Scenes.Tap(Scenes.ScreenPoint(GameObject.FindWithTag("secondaryCamera").camera, ui.transform.position));
+		Scenes.Tap(left); // both cameras see something here: the UI camera wins
 		Assert.Equal("AR", ui.log);
 		Assert.Equal("", door.log);
 		Object.Destroy(ui.gameObject);
@@ -30,7 +30,7 @@ public class TouchTests
 		Assert.True(new Vector2(-30 / 10.24f, 20 / 7.68f) == gm.nDM);
 		Assert.Equal(gm.dM, COD_GameManager.dragVel);
 		Touch(TouchPhase.Ended, left + new Vector2(30, -20));
-		Assert.Equal("T", door.log);
+		Assert.Equal("T", door.log); // a drag is no tap
 		Assert.False(gm.targetBG);
 		Assert.Equal(new Vector2(0, 0), gm.dM);
 		Scenes.Tap(right);
@@ -108,5 +108,67 @@ public class TouchTests
 		Assert.False(inv.tileArray[1].GetComponent<COD_InvTile>().itemSet);
 		Assert.Equal("Gum", PlayerPrefs.GetString("item0"));
 		Assert.False(PlayerPrefs.HasKey("item1"));
+	}
+
+	[Fact]
+	public void G10_ATriggerFadesToAViewAndTheBackButtonReturns()
+	{
+		Scenes.Room(() => Camera.main.gameObject.AddComponent<COD_SphericalCamera>());
+		Camera cam = Camera.main;
+		Transform room = Scenes.Obj("Room", null, "MainCamPos").transform, desk = Scenes.View("Desk", new Vector3(10, 0, 0));
+		cam.transform.parent = room;
+		Scenes.At("interact", new Vector2(800, 400)).AddComponent<COD_GenericTrigger>().destination = desk.gameObject;
+		Renderer plane = desk.Find("Plane").renderer;
+		Host.Step();
+		Assert.False(plane.enabled);
+		GameObject.Find("TransitionManager").SendMessage("ResizeCam", 4f);
+		Scenes.Tap(new Vector2(800, 400));
+		Host.Run(1.5f);
+		Assert.Same(desk, cam.transform.parent);
+		Assert.True(cam.transform.position == desk.Find("CamPos").position);
+		Assert.True(cam.orthographic);
+		Assert.Equal(4, cam.orthographicSize);
+		Assert.True(plane.enabled);
+		COD_BackButton back = cam.transform.Find("BackButton").GetComponent<COD_BackButton>();
+		Assert.Same(room, back.dest);
+		Scenes.Tap(GameObject.FindWithTag("secondaryCamera").camera, back);
+		Host.Run(1.5f);
+		Assert.Same(room, cam.transform.parent);
+		Assert.True(cam.transform.position == Vector3.zero);
+		Assert.False(cam.orthographic);
+		Assert.True(cam.GetComponent<COD_SphericalCamera>().sphericalCamera);
+		Assert.False(plane.enabled);
+		Assert.False(back);
+	}
+
+	[Fact]
+	public void G10_BackButtonsFollowTheirOverrides()
+	{
+		Scenes.Room();
+		Camera cam = Camera.main;
+		COD_FadeCamera fc = GameObject.Find("TransitionManager").GetComponent<COD_FadeCamera>();
+		Transform room = Scenes.Obj("Room", null, "MainCamPos").transform, shelf = Scenes.View("Shelf", new Vector3(10, 0, 0), "NonRoot");
+		Transform box = Scenes.View("Box", new Vector3(20, 0, 0)), lid = Scenes.View("Lid", new Vector3(30, 0, 0), "RootOverride");
+		Transform dial = Scenes.View("Dial", new Vector3(40, 0, 0)), inside = Scenes.View("Inside", new Vector3(50, 0, 0));
+		box.gameObject.AddComponent<COD_DestOverride>().dest = room.gameObject;
+		lid.gameObject.AddComponent<COD_RootOverride>().previousBBTarget = box;
+		cam.transform.parent = shelf;
+		Scenes.Quad("Hole", shelf).AddComponent<COD_PlaneToPlane>().destination = box.gameObject;
+		COD_BlackBox bb = Scenes.Quad("BlackBox", Scenes.Obj("SpecAction", dial).transform).AddComponent<COD_BlackBox>();
+		bb.destination = inside.gameObject;
+		Host.Step();
+		System.Func<Transform> back = () => { Host.Run(1.5f); return cam.transform.Find("BackButton").GetComponent<COD_BackButton>().dest; };
+		shelf.Find("Hole").SendMessage("SpecialActions");
+		Assert.Same(room, back());
+		Assert.False(shelf.Find("Plane").renderer.enabled);
+		fc.BackButtonOverride(shelf);
+		fc.StartCoroutine(fc.CrossFade(cam, lid));
+		Assert.Same(shelf, back());
+		fc.StartCoroutine(fc.CrossFade(cam, dial));
+		Assert.Same(box, back());
+		bb.SendMessage("SpecialActions");
+		Assert.True(cam.transform.position == inside.Find("CamPos").position);
+		Assert.True(inside.Find("Plane").renderer.enabled);
+		Assert.False(dial.Find("Plane").renderer.enabled);
 	}
 }

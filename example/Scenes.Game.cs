@@ -24,7 +24,7 @@ public static partial class Scenes
 
 	public static GameObject ConfirmationPrefab()
 	{
-		GameObject go = Quad("ConfirmationScreen");
+		GameObject go = Quad("ConfirmationScreen", holder.transform);
 		COD_ConfirmationScreen cs = Fill(Add<COD_ConfirmationScreen>(go));
 		cs.textWrapper = Add<COD_TextSize>(go);
 		cs.textWrapper.lineLength = 30;

@@ -59,7 +59,7 @@ public IEnumerator Actions ()
 {
 	if (!fading) {
 		fading = true;
-		if (music != null) music.SendMessage("ChangeModifier", 0);
+		if (music != null) music.SendMessage("ChangeModifier", (object)0);
 		alpha = 1;
 		while (alpha > 0) {
 			Color ownColor = renderer.material.color;

@@ -73,8 +73,7 @@ namespace UnityEngine
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
-		// The ray in the box's own space against its slabs; the distance is measured back in world space.
-		// As in Unity, a ray that starts inside the box does not hit it.
+		// The ray in the box's own space against its slabs (as in Unity, a ray that starts inside misses); the distance is measured back in world space.
 		internal override bool Intersect(Ray ray, out float distance)
 		{
 			distance = 0;

@@ -36,7 +36,7 @@ public static partial class Scenes
 		return GameObject.Find("InventoryManager").GetComponent<COD_InvManager>();
 	}
 
-	// An item prefab; its special action, if any, goes on a "SpecAction" child with a sound.
+	// An item prefab as the ItemDB and the rooms hold it.
 	public static COD_Item Item(string name, int uses = 1, string combo = null, GameObject product = null)
 	{
 		COD_Item it = Add<COD_Item>(Prefab(name));
@@ -48,15 +48,6 @@ public static partial class Scenes
 		it.products = product == null ? new GameObject[0] : new[] { product };
 		return it;
 	}
-
-	public static T SpecAction<T>(COD_Item item) where T : MonoBehaviour
-	{
-		GameObject go = Obj("SpecAction", item.transform);
-		Add<AudioSource>(go).clip = new AudioClip(0.5f);
-		return Add<T>(go);
-	}
-
-	public static GameObject PrefabQuad(string name, string tag = null) { return Quad(name, holder.transform, tag); }
 
 	// A note as the game's notes hold it (COD_RawNote).
 	public static GameObject RawNote(string id)

@@ -88,17 +88,21 @@ public class RoomTests
 	{
 		Scenes.Reset();
 		COD_Item photo = Scenes.Item("Old Photograph"), gum = Scenes.Item("Stick of Gum"), phone = Scenes.Item("Phone");
-		COD_Item_OldPhotoDisplay display = Scenes.Add<COD_Item_OldPhotoDisplay>(Scenes.PrefabQuad("PhotoBack", "interact"));
-		Scenes.Add<AudioSource>(display.gameObject).clip = new AudioClip(0.5f);
+		GameObject back = Scenes.Prefab("PhotoBack"), view = Scenes.Prefab("PhoneView");
+		back.tag = "interact";
+		Scenes.Add<Renderer>(back);
+		Scenes.Add<BoxCollider>(back);
+		Scenes.Add<AudioSource>(back).clip = new AudioClip(0.5f);
+		COD_Item_OldPhotoDisplay display = Scenes.Add<COD_Item_OldPhotoDisplay>(back);
 		display.text = "Something is written on the back.";
 		display.note = Scenes.RawNote("ON");
-		Scenes.SpecAction<COD_Item_OldPhoto>(photo).prefab = display.gameObject;
-		Scenes.SpecAction<COD_ChewGum>(gum).prefab = Scenes.Item("Moist Gum").gameObject;
-		GameObject view = Scenes.Prefab("PhoneView");
+		Func<COD_Item, GameObject> spec = it => { GameObject g = Scenes.Obj("SpecAction", it.transform); Scenes.Add<AudioSource>(g).clip = new AudioClip(0.5f); return g; };
+		Scenes.Add<COD_Item_OldPhoto>(spec(photo)).prefab = back;
+		Scenes.Add<COD_ChewGum>(spec(gum)).prefab = Scenes.Item("Moist Gum").gameObject;
+		Scenes.Add<COD_Item_Phone>(spec(phone)).prefab = view;
 		view.tag = "RootOverride";
 		Scenes.Add<COD_RootOverride>(view);
 		Scenes.Obj("CamPos", view.transform).transform.localPosition = new Vector3(0, 0, -5);
-		Scenes.SpecAction<COD_Item_Phone>(phone).prefab = view;
 		COD_InvManager im = Scenes.Room();
 		Pick(photo);
 		Pick(gum);
@@ -121,5 +125,92 @@ public class RoomTests
 		Assert.Equal("Phone", Camera.main.transform.parent.name);
 		Assert.Same(camPos, Camera.main.transform.parent.GetComponent<COD_RootOverride>().previousCamPos);
 		Assert.NotNull(Camera.main.transform.Find("BackButton"));
+	}
+
+	[Fact]
+	public void G11_InteractablesTalkGiveItemsAndNotesAndStayGone()
+	{
+		Scenes.Reset();
+		GameObject key = Scenes.Item("Small Key").gameObject, spoon = Scenes.Item("Spoon").gameObject, bx = Scenes.RawNote("BX"), lt = Scenes.RawNote("LT");
+		Func<string, float, float, string, GameObject> at = (n, x, y, tag) => { GameObject g = Scenes.Quad(n, null, tag); g.transform.position = new Vector3(x, y, 5); return g; };
+		COD_InvManager im = Scenes.Room(() =>
+		{
+			COD_FullInteract box = Scenes.Add<COD_FullInteract>(at("Box", -2, 0, "envInteract")), door = Scenes.Add<COD_FullInteract>(at("Door", 0, 2.5f, null));
+			box.text = "A small box.";
+			box.text2 = "There is a key inside.";
+			box.target = at("Lid", -2, 1.5f, null);
+			box.item = key;
+			box.reference = "box";
+			box.oneShot = box.isDestroyed = box.specActions = true;
+			Scenes.Add<COD_BottleNote>(Scenes.Obj("SpecAction", box.transform)).note = bx;
+			door.itemNeeded = true;
+			door.reqItem = "Small Key";
+			door.text2 = "The door unlocks.";
+			door.reference = "door";
+			COD_SimpleInteract cup = Scenes.Add<COD_SimpleInteract>(at("Cup", 2, 0, "envInteract"));
+			cup.item = spoon;
+			cup.target = at("Saucer", 2, -1.5f, null);
+			cup.reference = "cup";
+			COD_NoteInteract letter = Scenes.Add<COD_NoteInteract>(at("Letter", 1, 1, "envInteract"));
+			letter.note = lt;
+			letter.hasText = letter.oneShot = true;
+			letter.text = "A letter.";
+			letter.reference = "letter";
+			Scenes.Add<COD_GenericText>(at("Sign", 0, -2, "interact")).text = "Exit this way.";
+		});
+		Action<string> tap = n => Scenes.Tap(Camera.main, GameObject.Find(n).transform);
+		tap("Box");
+		Assert.Equal("A small box.", Said());
+		tap("Box");
+		Assert.Equal("There is a key inside.", Said());
+		Assert.Equal("Small Key", Names(im));
+		Assert.Equal("BX", PlayerPrefs.GetString("note0"));
+		Host.Run(1.5f);
+		Assert.Null(GameObject.Find("Lid"));
+		Assert.Null(GameObject.Find("Box"));
+		GameObject.Find("Door").SendMessage("Receive", Tile(im, 0));
+		Assert.Equal("The door unlocks.", Said());
+		Assert.Equal("", Names(im));
+		Assert.Equal(1f, GameObject.Find("Saucer").renderer.material.color.a);
+		tap("Cup");
+		Host.Run(1);
+		Assert.Equal("Spoon", Names(im));
+		Assert.Null(GameObject.Find("Saucer"));
+		tap("Letter");
+		tap("Letter");
+		Assert.Equal("A letter.", Said());
+		Assert.Equal(2, PlayerPrefs.GetInt("noteLength"));
+		tap("Sign");
+		Assert.Equal("Exit this way.", Said());
+		Assert.False(GameObject.Find("Sign").renderer.enabled);
+		Application.LoadLevel(1);
+		Host.Step();
+		Host.Step();
+		Assert.Null(GameObject.Find("Box"));
+		Assert.Null(GameObject.Find("Cup"));
+		Assert.NotNull(GameObject.Find("Door"));
+
+		GameObject sheet = Scenes.Quad("Sheet");
+		sheet.GetComponent<MeshFilter>().mesh.uv = new[] { new Vector2(0, 0), new Vector2(1, 0), new Vector2(0, 1), new Vector2(1, 1) };
+		COD_SpriteSheet ss = Scenes.Add<COD_SpriteSheet>(sheet);
+		ss.preSet = true;
+		ss.xStart = ss.yStart = ss.length = ss.height = 1;
+		ss.atlasWidth = 4;
+		ss.atlasHeight = 2;
+		GUITexture frame = Scenes.Add<GUITexture>(Scenes.Obj("Frame"));
+		GUITexture[] parts = "TL T TR L M R BL B BR".Split(' ').Select(p => Scenes.Add<GUITexture>(Scenes.Obj("NF_" + p, frame.transform))).Append(frame).ToArray();
+		foreach (GUITexture g in parts) g.enabled = false;
+		Scenes.Add<COD_NoteFrame>(frame.gameObject);
+		frame.pixelInset = new Rect(1, 2, 3, 4);
+		GUITexture icon = Scenes.Add<GUITexture>(Scenes.Obj("Icon", frame.transform));
+		Scenes.Add<COD_SelectedIcon>(icon.gameObject);
+		Host.Step();
+		Assert.True(sheet.GetComponent<MeshFilter>().mesh.uv[0] == new Vector2(0.25f, 0) && sheet.GetComponent<MeshFilter>().mesh.uv[3] == new Vector2(0.5f, 0.5f));
+		Assert.True(parts.All(g => g.enabled));
+		Assert.False(icon.enabled);
+		icon.SendMessage("Select");
+		Host.Step();
+		Assert.True(icon.enabled);
+		Assert.Equal(frame.pixelInset, icon.pixelInset);
 	}
 }

@@ -49,7 +49,7 @@ public class COD_SimpleInteract : MonoBehaviour
 		// Can also be used to stop the object being used again
 		activated = false;
 		
-		timer = 0;
+		timer = 1;
 	}
 	
 	// OverRides = 1

@@ -16,5 +16,7 @@ public class COD_CRSwiper : MonoBehaviour
 	public void SpecialActions ()
 	{
 		crScr.cardSwiped = true;
+		PlayerPrefs.SetInt ("CardSwiped", 1);
+		PlayerPrefs.Save ();
 	}
 }

@@ -73,7 +73,7 @@ namespace UnityEngine
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
-		// The ray in the box's own space against its slabs; the distance is measured back in world space.
+		// The ray in the box's own space against its slabs (a ray that starts inside the box does not hit it, as in Unity); the distance is measured back in world space.
 		internal override bool Intersect(Ray ray, out float distance)
 		{
 			distance = 0;
@@ -92,8 +92,8 @@ namespace UnityEngine
 				near = Math.Max(near, Math.Min(t1, t2));
 				far = Math.Min(far, Math.Max(t1, t2));
 			}
-			if (near > far || far < 0) return false;
-			Vector3 local = o + d * Math.Max(near, 0) + center;
+			if (near > far || near < 0) return false;
+			Vector3 local = o + d * near + center;
 			distance = Vector3.Distance(ray.origin, transform.TransformPoint(local));
 			return true;
 		}

@@ -100,12 +100,7 @@ namespace UnityEngine
 
 		static void EndOfFrame()
 		{
-			while (destroyQueue.Count > 0)
-			{
-				Object[] queue = destroyQueue.ToArray();
-				destroyQueue.Clear();
-				foreach (Object o in queue) Remove(o);
-			}
+			RemoveDestroyed();
 			if (pendingLevel < 0) return;
 			int level = pendingLevel;
 			pendingLevel = -1;
@@ -113,6 +108,17 @@ namespace UnityEngine
 			Build(level);
 			foreach (GameObject g in Live().Where(g => g.activeInHierarchy))
 				foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToArray()) Messages.Call(mb, "OnLevelWasLoaded", level, true);
+			RemoveDestroyed(); // what the level destroys as it loads is gone before its first frame: it never starts
+		}
+
+		static void RemoveDestroyed()
+		{
+			while (destroyQueue.Count > 0)
+			{
+				Object[] queue = destroyQueue.ToArray();
+				destroyQueue.Clear();
+				foreach (Object o in queue) Remove(o);
+			}
 		}
 
 		internal static void Build(int level)

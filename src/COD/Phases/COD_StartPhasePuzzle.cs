@@ -29,7 +29,7 @@ public class COD_StartPhasePuzzle : MonoBehaviour
 
 	public new void SpecialActions ()
 	{
-		if (PlayerPrefs.GetInt("DN", 1) != 0 && PlayerPrefs.GetInt("BSR", 1) != 0 && PlayerPrefs.GetInt("ONPU", 1) != 0)
+		if (PlayerPrefs.GetInt("DN") != 0 && PlayerPrefs.GetInt("BSR") != 0 && PlayerPrefs.GetInt("ONPU") != 0)
 		{
 			if (destination != null)
 			{

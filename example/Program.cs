@@ -16,7 +16,7 @@ public static class Program
 		File.Delete(prefs);
 		Scenes.Reset(prefs);
 		Host.RegisterLevel(0, Scenes.Menu);
-		Host.RegisterLevel(1, Scenes.Room);
+		Host.RegisterLevel(1, Scenes.SmallRoom);
 		Host.StartLevel(0);
 		Run(1);
 		Tap(GameObject.Find("UI Camera"), "NewGame");

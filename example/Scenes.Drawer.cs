@@ -14,7 +14,4 @@ public static partial class Scenes
 
 	// A drag by some pixels from where a camera sees a world point.
 	public static void DragFrom(Camera cam, Vector3 world, Vector2 by) { Vector2 p = ScreenPoint(cam, world); Drag(p, p + by); }
-
-	// Loads a level and runs its first frame.
-	public static void Visit(int level) { Application.LoadLevel(level); Host.Step(); Host.Step(); }
 }

@@ -3,14 +3,6 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	// "MusicMgr": the level's music, faded by its modifier.
-	public static COD_MusicController Music()
-	{
-		GameObject go = Obj("MusicMgr");
-		Add<AudioSource>(go).clip = new AudioClip(120);
-		return Add<COD_MusicController>(go);
-	}
-
 	// The molecule puzzle prefab: rings 1-3 (inner, middle, outer) of eight places P1-P8 at 45 degrees, each place facing
 	// inward (its forward points at the ring below), and a centre (ring 0) with one place; a letter per place puts a dot
 	// there: y yellow (belongs in ring 1), b blue (ring 2), g green (ring 3), '-' none. A tab turns the inner ring.

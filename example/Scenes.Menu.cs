@@ -7,7 +7,7 @@ public static partial class Scenes
 	public static void Menu()
 	{
 		MainCamera();
-		MenuUiCamera();
+		UiCamera();
 		COD_StartSystem ss = Add<COD_StartSystem>(Obj("StartSystem"));
 		ss.gMPrefab = GameManagerPrefab();
 		ss.optionsPrefab = OptionsPanePrefab();
@@ -15,14 +15,6 @@ public static partial class Scenes
 		Add<AudioSource>(music).clip = new AudioClip(300);
 		Add<COD_MusicController>(music);
 		Add<COD_MenuBG>(Quad("Background"));
-	}
-
-	// The UI camera in front of the confirmation window (z -38) and the loading screen (z -39).
-	public static Camera MenuUiCamera()
-	{
-		Camera cam = UiCamera();
-		cam.transform.position = new Vector3(0, -200, -50);
-		return cam;
 	}
 
 	// The menu's panels: main (buttons), aud (two volume sliders), controls (instructions), credits.
@@ -87,12 +79,9 @@ public static partial class Scenes
 	}
 
 	// Level 1: a small room with a poster that says something and a box that gives a key.
-	public static void Room()
+	public static void SmallRoom()
 	{
-		Add<COD_SphericalCamera>(MainCamera().gameObject).maxY = 60;
-		MenuUiCamera();
-		TransitionManager();
-		Subtitles();
+		RoomBasics().GetComponent<COD_SphericalCamera>().maxY = 60;
 		GameObject poster = Quad("Poster", null, "interact");
 		poster.transform.position = new Vector3(-1, 0, 5);
 		Add<COD_GenericText>(poster).text = "An old poster of the harbour. Someone has circled the lighthouse in red.";
@@ -101,13 +90,6 @@ public static partial class Scenes
 		COD_SimpleInteract si = Add<COD_SimpleInteract>(box);
 		si.reference = "BoxOpened";
 		si.target = box;
-		COD_Item key = Add<COD_Item>(Prefab("Key"));
-		key.icon = new Texture2D();
-		key.itemName = "Small key";
-		key.itemDesc = "A small brass key.";
-		key.uses = 1;
-		key.combinations = new string[0];
-		key.products = new GameObject[0];
-		si.item = key.gameObject;
+		si.item = Item("Small key").gameObject;
 	}
 }

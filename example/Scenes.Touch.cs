@@ -1,22 +1,8 @@
-// A room to touch: level 1 entered with the GameManager, both cameras, subtitles and the camera fader.
-using System;
+// Objects to touch in a room: quads where the camera sees a screen point, and close views.
 using UnityEngine;
 
 public static partial class Scenes
 {
-	// extra adds the room's own objects while the level is built (they get OnLevelWasLoaded).
-	public static COD_GameManager Room(Action extra = null)
-	{
-		Reset();
-		Host.RegisterLevel(1, () => { MainCamera(); UiCamera(); Subtitles(); TransitionManager(); extra?.Invoke(); });
-		COD_GameManager gm = GameManager();
-		Host.Step();
-		Application.LoadLevel(1);
-		Host.Step();
-		Host.Step();
-		return gm;
-	}
-
 	// A quad the main camera sees at a screen point, at a depth.
 	public static GameObject At(string tag, Vector2 screen, float depth = 5)
 	{

@@ -66,12 +66,12 @@ public static partial class Scenes
 		return cam;
 	}
 
-	// The UI camera COD_GameManager asks first; its objects sit 100 units below the room.
+	// The UI camera COD_GameManager asks first; its objects sit 200 units below the room, its windows as far forward as z -39.
 	public static Camera UiCamera()
 	{
 		Camera cam = Add<Camera>(Obj("UI Camera", null, "secondaryCamera"));
 		cam.orthographic = true;
-		cam.transform.position = new Vector3(0, -200, -10);
+		cam.transform.position = new Vector3(0, -200, -50);
 		return cam;
 	}
 

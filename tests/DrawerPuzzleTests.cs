@@ -72,7 +72,7 @@ public class DrawerPuzzleTests
 			Add<COD_RotatingStart>(Obj("RotatingStart")).puzzlePrefab = rotating;
 		});
 		GameManager();
-		Visit(1);
+		Enter(1);
 
 		dp.SendMessage("SpecialActions");
 		Host.Run(1);
@@ -125,7 +125,7 @@ public class DrawerPuzzleTests
 		Assert.False(drawers.audio.enabled);
 
 		// Progress is saved: on a new visit the lock says nothing and opens the drawers at once.
-		Visit(1);
+		Enter(1);
 		Assert.Equal("", lockScr.text);
 		dp.SendMessage("SpecialActions");
 		Host.Run(1.1f);
@@ -190,7 +190,7 @@ public class DrawerPuzzleTests
 		// The Puzzle Piece opens it once; later visits need it no more.
 		for (int visit = 0; visit < 3; visit++)
 		{
-			Visit(1);
+			Enter(1);
 			if (visit == 1) start.SendMessage("SpecialActions");
 		}
 		Assert.False(fi.itemNeeded);
@@ -216,7 +216,7 @@ public class DrawerPuzzleTests
 		Assert.Equal(1, PlayerPrefs.GetInt("3x3Comp"));
 		Assert.True(GameObject.Find("GridPuzzle") == null);
 		Assert.Same(view.transform, cam.transform.parent);
-		Visit(1);
+		Enter(1);
 		Assert.True(GameObject.Find("3x3") == null);
 	}
 }

@@ -12,8 +12,8 @@ public class MenuTests
 		if (inProgress) PlayerPrefs.SetInt("GameInProgress", 1);
 		if (lastLevel > 0) PlayerPrefs.SetInt("lastLevel", lastLevel);
 		Host.RegisterLevel(0, Scenes.Menu);
-		Host.RegisterLevel(1, Scenes.Room);
-		Host.RegisterLevel(2, Scenes.Room);
+		Host.RegisterLevel(1, Scenes.SmallRoom);
+		Host.RegisterLevel(2, Scenes.SmallRoom);
 		Host.StartLevel(0);
 		Host.Run(1);
 		ui = GameObject.Find("UI Camera").GetComponent<Camera>();
@@ -22,7 +22,7 @@ public class MenuTests
 	static void Room()
 	{
 		Scenes.Reset();
-		Host.RegisterLevel(1, Scenes.Room);
+		Host.RegisterLevel(1, Scenes.SmallRoom);
 		Scenes.GameManager();
 		Application.LoadLevel(1);
 		Host.Run(0.1f);

@@ -22,12 +22,12 @@ public class PhaseDoorTests
 		Camera cam = null; COD_PhasePuzzle pz = null; GameObject start = null, white = null; COD_PhaseTo1 to1 = null;
 		Host.RegisterLevel(1, () =>
 		{
-			cam = Room();
+			cam = RoomBasics();
 			PhaseIn("Level1Phase");
-			GameObject view = View("PhaseView", 50);
+			GameObject view = View("PhaseView", new Vector3(0, 50, 0)).gameObject;
 			pz = Add<COD_PhasePuzzle>(Obj("Puzzle", view.transform));
 			Add<COD_PhaseStart>(Obj("Start", pz.transform));
-			pz.destination = pz.mainPhase = View("MainPhase", 100);
+			pz.destination = pz.mainPhase = View("MainPhase", new Vector3(0, 100, 0)).gameObject;
 			for (int i = 1; i < 5; i++) Quad("N" + i, pz.transform);
 			foreach (string n in new[] { "PhaseN2", "PhaseN3", "PhaseN4", "Phase_Dates" }) Quad(n, pz.mainPhase.transform);
 			pz.tex7 = new Texture2D(); pz.tex8 = new Texture2D();
@@ -43,7 +43,7 @@ public class PhaseDoorTests
 			to2.whiteOut = white = WhiteOut();
 			pz.phaseTrigger = to2.gameObject;
 		});
-		Host.RegisterLevel(2, () => { cam = Room(); PhaseIn("Level2Phase"); (to1 = Add<COD_PhaseTo1>(Sounding("PhaseTo1", null, null, 2))).whiteOut = WhiteOut(); });
+		Host.RegisterLevel(2, () => { cam = RoomBasics(); PhaseIn("Level2Phase"); (to1 = Add<COD_PhaseTo1>(Sounding("PhaseTo1", null, null, 2))).whiteOut = WhiteOut(); });
 		Enter(1);
 		Assert.False(cam.GetComponent<COD_SphericalCamera>().rotOverride);
 		start.SendMessage("SpecialActions");
@@ -86,7 +86,7 @@ public class PhaseDoorTests
 		Reset();
 		GameManager();
 		Camera cam = null;
-		Host.RegisterLevel(1, () => cam = Room());
+		Host.RegisterLevel(1, () => cam = RoomBasics());
 		Enter(1);
 		PlayerPrefs.SetInt("ONL3", 26);
 		COD_OldNoteMgr mgr = Add<COD_OldNoteMgr>(Prefab("OldNote"));
@@ -147,7 +147,7 @@ public class PhaseDoorTests
 		Add<COD_RawNote>(note).ID = "BSR";
 		Host.RegisterLevel(1, () =>
 		{
-			cam = Room();
+			cam = RoomBasics();
 			door = Quad("Door", null, "interact");
 			door.transform.rotation = Quaternion.Euler(10.4f, 120.2f, 0);
 			door.transform.position = door.transform.forward * 5;
@@ -158,13 +158,13 @@ public class PhaseDoorTests
 			shelves = Quad("Shelves", null, "interact");
 			shelves.transform.position = new Vector3(1, 0, 5);
 			COD_ShelvesTrigger st = Add<COD_ShelvesTrigger>(shelves);
-			st.itemNeeded = "Key"; st.text = "The shelves are locked."; st.destination = View("ShelfView", 50);
+			st.itemNeeded = "Key"; st.text = "The shelves are locked."; st.destination = View("ShelfView", new Vector3(0, 50, 0)).gameObject;
 			GameObject holder = Quad("Folder", st.destination.transform, "envInteract");
 			Add<COD_FullInteract>(holder).reference = "Folder";
 			folder = Sounding("SpecAction", holder.transform, "envInteract");
 			folder.transform.localPosition = new Vector3(0, 0, -1);
 			Add<COD_ShowFolder>(folder).note = note;
-			GameObject view = View("TV", 100);
+			GameObject view = View("TV", new Vector3(0, 100, 0)).gameObject;
 			tv = Add<COD_TVMgr>(view);
 			tv.idleMat = new Material(); tv.videoMat = new Material();
 			Sounding("TV_Screen", view.transform, null, 30);

@@ -27,8 +27,10 @@ public class PhoneChemTests
 	public void P6_PhoneRiddleOnceErrorExtrasAndClear()
 	{
 		COD_PhoneMgr pm = null;
+		Scenes.Reset();
 		Scenes.Room(() =>
 		{
+			Camera.main.transform.parent.position = new Vector3(0, 0, -10);
 			pm = Scenes.Add<COD_PhoneMgr>(Scenes.Obj("Phone"));
 			pm.correct = "4321"; pm.ee1 = "11"; pm.ee2 = "12"; pm.ee3 = "999"; pm.ee4 = "0000"; pm.number = "";
 			pm.intro = "Hello."; pm.riddle = "A riddle."; pm.ending = "Goodbye."; pm.error = "No such number.";
@@ -82,8 +84,10 @@ public class PhoneChemTests
 		COD_CardReaderInput input = null;
 		COD_DoorTo2 door2 = null;
 		COD_DoorTo3 door3 = null;
+		Scenes.Reset();
 		Scenes.Room(() =>
 		{
+			Camera.main.transform.parent.position = new Vector3(0, 0, -10);
 			mgr = Scenes.Add<COD_CRManager>(Scenes.Obj("CardReader"));
 			mgr.code = "";
 			mgr.cardLock = Scenes.Obj("Lock", mgr.transform);
@@ -158,9 +162,10 @@ public class PhoneChemTests
 		COD_ChemPuzzleMgr cpm = null;
 		COD_Hob hob = null;
 		COD_Flames flames = null;
+		Scenes.Reset();
 		Scenes.Room(() =>
 		{
-			Scenes.Add<COD_SphericalCamera>(Camera.main.gameObject);
+			Camera.main.transform.parent.position = new Vector3(0, 0, -10);
 			flames = Scenes.Add<COD_Flames>(Scenes.Quad("Flames"));
 			hob = Scenes.Add<COD_Hob>(Sound("Hob", Scenes.Obj("Hob"), 1).gameObject);
 			hob.itemNeeded = "Lighter"; hob.flames = flames.gameObject;
@@ -171,7 +176,7 @@ public class PhoneChemTests
 			cpm.origin = Scenes.Obj("Kitchen");
 			cpm.chemPuzzlePrefab = Scenes.Prefab("Molecule");
 			foreach (GameObject view in new[] { cpm.origin, cpm.chemPuzzlePrefab }) Scenes.Obj("CamPos", view.transform);
-			cpm.acidCloth = Scenes.Item(Scenes.Prefab("AcidTowel")).gameObject;
+			cpm.acidCloth = Scenes.Item("AcidTowel").gameObject;
 			foreach (string s in new[] { "ChemASound", "ChemBSound", "ChemCSound" }) Sound(s, cpm.gameObject, 1);
 		}, 3);
 		COD_InvTile a = Scenes.Give("ChemicalA");

@@ -46,7 +46,8 @@ public class RoomTests
 		string prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
 		Scenes.Reset(prefs);
 		COD_Item mt = Scenes.Item("Magnet and Thread"), magnet = Scenes.Item("Small Magnet"), gum = Scenes.Item("Stick of Gum", 2);
-		COD_InvManager im = Scenes.Room();
+		Scenes.Room();
+		COD_InvManager im = Scenes.Inventory();
 		Camera ui = Cam("UI Camera");
 		Pick(Scenes.Item("Thread", 1, "Small Magnet", mt.gameObject));
 		Pick(magnet);
@@ -78,7 +79,8 @@ public class RoomTests
 		string saved = Names(im);
 		Scenes.Reset(prefs);
 		COD_Item[] again = { Scenes.Item("Stick of Gum", 2), Scenes.Item("Magnet and Thread"), Scenes.Item("Small Magnet") };
-		im = Scenes.Room(null, db => { db.gum = again[0].gameObject; db.magnetThread = again[1].gameObject; db.smallMagnet = again[2].gameObject; });
+		Scenes.Room(null, 1, db => { db.gum = again[0].gameObject; db.magnetThread = again[1].gameObject; db.smallMagnet = again[2].gameObject; });
+		im = Scenes.Inventory();
 		Assert.Equal(saved, Names(im));
 		Assert.Equal(1, Tile(im, 0).uses);
 	}
@@ -103,7 +105,8 @@ public class RoomTests
 		view.tag = "RootOverride";
 		Scenes.Add<COD_RootOverride>(view);
 		Scenes.Obj("CamPos", view.transform).transform.localPosition = new Vector3(0, 0, -5);
-		COD_InvManager im = Scenes.Room();
+		Scenes.Room();
+		COD_InvManager im = Scenes.Inventory();
 		Pick(photo);
 		Pick(gum);
 		Pick(phone);
@@ -133,7 +136,7 @@ public class RoomTests
 		Scenes.Reset();
 		GameObject key = Scenes.Item("Small Key").gameObject, spoon = Scenes.Item("Spoon").gameObject, bx = Scenes.RawNote("BX"), lt = Scenes.RawNote("LT");
 		Func<string, float, float, string, GameObject> at = (n, x, y, tag) => { GameObject g = Scenes.Quad(n, null, tag); g.transform.position = new Vector3(x, y, 5); return g; };
-		COD_InvManager im = Scenes.Room(() =>
+		Scenes.Room(() =>
 		{
 			COD_FullInteract box = Scenes.Add<COD_FullInteract>(at("Box", -2, 0, "envInteract")), door = Scenes.Add<COD_FullInteract>(at("Door", 0, 2.5f, null));
 			box.text = "A small box.";
@@ -158,6 +161,7 @@ public class RoomTests
 			letter.reference = "letter";
 			Scenes.Add<COD_GenericText>(at("Sign", 0, -2, "interact")).text = "Exit this way.";
 		});
+		COD_InvManager im = Scenes.Inventory();
 		Action<string> tap = n => Scenes.Tap(Camera.main, GameObject.Find(n).transform);
 		tap("Box");
 		Assert.Equal("A small box.", Said());

@@ -12,7 +12,9 @@ public class TouchTests
 	[Fact]
 	public void G1_TouchesBecomeMessagesOnTheObjectHit()
 	{
+		Scenes.Reset();
 		COD_GameManager gm = Scenes.Room();
+		Camera.main.SendMessage("DisableRotation"); // the camera stays put, so the points stay on their objects
 		Vector2 left = new Vector2(200, 384), right = new Vector2(850, 300);
 		Probe ui = P(Scenes.Quad("Button", null, "interact")), door = P(Scenes.At("interact", left)), piece = P(Scenes.At("envInteract", right));
 		ui.transform.position = new Vector3(-4, -200, 0);
@@ -47,9 +49,10 @@ public class TouchTests
 	public void G2_BackgroundDragsTurnTheCameraWithinItsPitchAndAreSaved()
 	{
 		COD_SphericalCamera sc = null;
+		Scenes.Reset();
 		Scenes.Room(() =>
 		{
-			sc = Camera.main.gameObject.AddComponent<COD_SphericalCamera>();
+			sc = Camera.main.GetComponent<COD_SphericalCamera>();
 			sc.minY = -20; sc.maxY = 20; sc.sensitivityX = sc.sensitivityY = 0.1f;
 			Transform walls = Scenes.Quad("Walls", null, "sphere").transform;
 			walls.position = new Vector3(0, 0, 10);
@@ -81,6 +84,7 @@ public class TouchTests
 	[Fact]
 	public void G6_AnItemDraggedOntoTheObjectThatNeedsItIsUsedUp()
 	{
+		Scenes.Reset();
 		Scenes.Room();
 		COD_InvManager inv = GameObject.Find("InventoryManager").GetComponent<COD_InvManager>();
 		foreach (string n in new[] { "Gum", "Key" })
@@ -113,10 +117,10 @@ public class TouchTests
 	[Fact]
 	public void G10_ATriggerFadesToAViewAndTheBackButtonReturns()
 	{
-		Scenes.Room(() => Camera.main.gameObject.AddComponent<COD_SphericalCamera>());
+		Scenes.Reset();
+		Scenes.Room();
 		Camera cam = Camera.main;
-		Transform room = Scenes.Obj("Room", null, "MainCamPos").transform, desk = Scenes.View("Desk", new Vector3(10, 0, 0));
-		cam.transform.parent = room;
+		Transform room = cam.transform.parent, desk = Scenes.View("Desk", new Vector3(10, 0, 0));
 		Scenes.At("interact", new Vector2(800, 400)).AddComponent<COD_GenericTrigger>().destination = desk.gameObject;
 		Renderer plane = desk.Find("Plane").renderer;
 		Host.Step();
@@ -144,10 +148,11 @@ public class TouchTests
 	[Fact]
 	public void G10_BackButtonsFollowTheirOverrides()
 	{
+		Scenes.Reset();
 		Scenes.Room();
 		Camera cam = Camera.main;
 		COD_FadeCamera fc = GameObject.Find("TransitionManager").GetComponent<COD_FadeCamera>();
-		Transform room = Scenes.Obj("Room", null, "MainCamPos").transform, shelf = Scenes.View("Shelf", new Vector3(10, 0, 0), "NonRoot");
+		Transform room = cam.transform.parent, shelf = Scenes.View("Shelf", new Vector3(10, 0, 0), "NonRoot");
 		Transform box = Scenes.View("Box", new Vector3(20, 0, 0)), lid = Scenes.View("Lid", new Vector3(30, 0, 0), "RootOverride");
 		Transform dial = Scenes.View("Dial", new Vector3(40, 0, 0)), inside = Scenes.View("Inside", new Vector3(50, 0, 0));
 		box.gameObject.AddComponent<COD_DestOverride>().dest = room.gameObject;

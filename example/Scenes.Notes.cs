@@ -10,10 +10,10 @@ public static partial class Scenes
 		return raw.gameObject;
 	}
 
-	// Level 1 (cameras, subtitles) and the GameManager, whose NoteManager prefab gets its open button, its close mark and a NoteDB of these notes.
+	// Level 1 (a room) and the GameManager, whose NoteManager prefab gets its open button, its close mark and a NoteDB of these notes.
 	public static COD_GameManager NotesRoom(params GameObject[] notes)
 	{
-		Host.RegisterLevel(1, () => { MainCamera(true); UiCamera(); Subtitles(); });
+		Host.RegisterLevel(1, () => RoomBasics());
 		COD_GameManager gm = GameManager();
 		COD_NoteManager nm = gm.nMgrPrefab.GetComponent<COD_NoteManager>();
 		nm.button.tag = nm.close.tag = "interact";

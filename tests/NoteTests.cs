@@ -106,7 +106,7 @@ public class NoteTests
 		Scenes.Reset(prefs);
 		raws = new[] { Scenes.RawNote("A"), Scenes.RawNote("B"), Scenes.RawNote("C") };
 		Scenes.NotesRoom(raws);
-		Host.RegisterLevel(2, () => { Scenes.MainCamera(true); Scenes.UiCamera(); Scenes.Subtitles(); });
+		Host.RegisterLevel(2, () => Scenes.RoomBasics());
 		nm = Level1();
 		Assert.Equal("CA", string.Concat(Buttons(nm).Select(b => b.ID)));
 		nm.SendMessage("AddNote", raws[1]);

@@ -91,12 +91,12 @@ public static partial class Scenes
 		foreach (Transform part in new[] { nm.cnr_LT, nm.cnr_LB, nm.cnr_RT, nm.cnr_RB, nm.edg_L, nm.edg_R, nm.edg_T, nm.edg_B, nm.centre, nm.bg, nm.bSh, nm.tSh, nm.close }) part.parent = nm.ifc;
 		Add<BoxCollider>(nm.fader.gameObject).enabled = nm.fader.renderer.enabled = false;
 		nm.fader.gameObject.layer = 2; // "Ignore Raycast": the note shown behind it stays touchable
-		Obj("Notes", nm.ifc);
+		Obj("Notes", nm.ifc).transform.localPosition = new Vector3(0, 3.333333f, 0); // where COD_NoteManager.Update keeps it
 		Add<COD_NoteDB>(Obj("NoteDB", nm.transform)).notes = new GameObject[0];
 		GameObject button = Quad("NoteButton", holder.transform, "interact");
 		COD_NoteButton nb = Fill(Add<COD_NoteButton>(button));
 		COD_Note note = Fill(Add<COD_Note>(Obj("Note", holder.transform)));
-		Add<COD_CloseNote>(Quad("Close", note.transform, "interact")).pScr = note.transform;
+		Add<COD_CloseNote>(Quad("Close", note.transform, "envInteract")).pScr = note.transform;
 		nb.standardPrefab = note.gameObject;
 		nm.notePrefab = button;
 		return nm.gameObject;

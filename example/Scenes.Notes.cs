@@ -21,6 +21,7 @@ public static partial class Scenes
 		Add<BoxCollider>(nm.button.gameObject);
 		Add<COD_CloseNotes>(nm.close.gameObject);
 		Add<BoxCollider>(nm.close.gameObject);
+		nm.close.localPosition = new Vector3(-5f * Screen.width / Screen.height + 0.5f, 0, -3); // on the pane's left edge, clear of the rows
 		nm.transform.FindChild("NoteDB").GetComponent<COD_NoteDB>().notes = notes;
 		return gm;
 	}

@@ -20,6 +20,19 @@ public class NoteTests
 
 	static COD_NoteButton Button(COD_NoteManager nm, string id) { return Buttons(nm).First(b => b.ID == id); }
 
+	// The shown note has the main camera, looking at it alone; a tap on its close mark hands the camera back to the room.
+	static void CloseByTap(string note, float time)
+	{
+		Camera cam = Camera.main;
+		Assert.True(cam.orthographic);
+		Assert.Equal(note, cam.transform.parent.name);
+		Scenes.Tap(cam, GameObject.Find(note).transform.FindChild("Close"));
+		Host.Run(time);
+		Assert.True(GameObject.Find(note) == null);
+		Assert.Equal("Room", cam.transform.parent.name);
+		Assert.False(cam.orthographic);
+	}
+
 	[Fact]
 	public void G8_NotesAreAddedSavedScrolledOpenedAndClosed()
 	{
@@ -31,7 +44,7 @@ public class NoteTests
 		Scenes.Obj("Keyboard", sheet.transform);
 		Scenes.Quad("Fader", sheet.transform);
 		foreach (string n in new[] { "N1", "N2", "N3" }) Scenes.Add<TextMesh>(Scenes.Quad(n, sheet.transform));
-		Scenes.Add<COD_CloseNote>(Scenes.Quad("Close", sheet.transform, "interact")).pScr = sheet.transform;
+		Scenes.Add<COD_CloseNote>(Scenes.Quad("Close", sheet.transform, "envInteract")).pScr = sheet.transform;
 		GameObject[] raws = { Scenes.RawNote("A"), Scenes.RawNote("B"), Scenes.RawNote("C", sheet), Scenes.RawNote("D"), Scenes.RawNote("E"), Scenes.RawNote("F"), Scenes.RawNote("G") };
 		Scenes.NotesRoom(raws);
 		COD_NoteManager nm = Level1();
@@ -71,18 +84,14 @@ public class NoteTests
 		Assert.Equal("Body D", note.text.text);
 		Assert.False(nm.ifc.gameObject.activeSelf);
 		Assert.False(nm.button.gameObject.activeSelf);
-		note.transform.FindChild("Close").SendMessage("Actions");
-		Host.Run(0.6f);
-		Assert.True(GameObject.Find("Note") == null);
+		CloseByTap("Note", 0.6f);
 		Assert.True(nm.ifc.gameObject.activeSelf);
 
 		Scenes.Tap(ui, Button(nm, "C"));
 		Host.Run(1.2f);
 		GameObject shown = GameObject.Find("ChemSheet");
 		Assert.NotNull(shown);
-		shown.transform.FindChild("Close").SendMessage("Actions");
-		Host.Run(1.1f);
-		Assert.True(GameObject.Find("ChemSheet") == null);
+		CloseByTap("ChemSheet", 1.1f);
 		Assert.True(nm.button.gameObject.activeSelf && nm.ifc.gameObject.activeSelf);
 
 		Scenes.Tap(ui, nm.close);

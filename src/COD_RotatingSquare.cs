@@ -22,7 +22,7 @@ public class COD_RotatingSquare : MonoBehaviour
 	
 	public virtual void  Start (){
 		// Round rotation down to whole degrees
-		float roundZ = Mathf.Floor(transform.localEulerAngles.z);
+		float roundZ = Mathf.Floor(transform.eulerAngles.z);
 		Vector3 uaa = transform.eulerAngles;
 		uaa.z = roundZ;
 		transform.eulerAngles = uaa;

@@ -27,6 +27,12 @@ public class DrawerPuzzleTests
 		pinGo.layer = 8;
 		Add<COD_Pin>(pinGo);
 		Add<COD_SlidingBlock>(Placed("Block", sliding.transform, new Vector3(-3.88f, -1.95f, 1), new Vector3(1.22f, 1.22f, 1), "slidingPiece"));
+		// A block two wide and two tall (its origin in the bottom right cell), and stops left of it outside the grid.
+		COD_SlidingBlock big = Add<COD_SlidingBlock>(Placed("Big", sliding.transform, new Vector3(-5.1f, -4.39f, 1), new Vector3(2.44f, 2.44f, 1), "slidingPiece"));
+		big.GetComponent<BoxCollider>().center = new Vector3(-0.61f, 0.61f, 0);
+		big.w = big.h = 1;
+		Placed("StopBottom", sliding.transform, new Vector3(-8.76f, -4.39f, 1), new Vector3(1.22f, 1.22f, 1));
+		Placed("StopTop", sliding.transform, new Vector3(-7.54f, -3.17f, 1), new Vector3(1.22f, 1.22f, 1));
 		GameObject rotating = Prefab("RotatingPuzzle");
 		COD_RotatingPuzzle rp = Add<COD_RotatingPuzzle>(rotating);
 		Placed("CamPos", rotating.transform, new Vector3(0, 0, -10));
@@ -80,6 +86,10 @@ public class DrawerPuzzleTests
 		Assert.Equal("Sliding_Puzzle", puzzle.name);
 		Transform pin = puzzle.Find("Pin"), block = puzzle.Find("Block");
 		Vector3 grip = new Vector3(-0.5f, 0, 0);
+		// The big block's top row is stopped at once, though its bottom row has room.
+		DragFrom(cam, puzzle.Find("Big").position, new Vector2(400, 0));
+		Host.Run(1);
+		Assert.Equal(-5.1f, puzzle.Find("Big").localPosition.x, 2);
 		// The block stops the pin two places on; moved down to the bottom, it lets the pin through to the end.
 		DragFrom(cam, pin.TransformPoint(grip), new Vector2(-800, 0));
 		Host.Run(1);

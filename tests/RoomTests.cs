@@ -73,13 +73,20 @@ public class RoomTests
 		Vector2 bar = Scenes.ScreenPoint(ui, im.ifc.position + new Vector3(1.15f, 0, 0));
 		Scenes.Drag(bar, bar - new Vector2(0, 100));
 		Assert.True(im.tiles.localPosition.y < -3.7f);
-		for (int i = 0; i < 3; i++) Pick(magnet);
+		Pick(magnet);
+		Pick(Scenes.Item("Needle", 2, "Thread", mt.gameObject));
+		Pick(Scenes.Item("Thread", 2));
 		Assert.False(im.CheckItem());
+		// Two items that both stay after combining leave no room for the product: nothing is used up.
+		Scenes.Drag(bar, bar - new Vector2(0, 100));
+		tap(6);
+		tap(7);
 		Assert.Equal("My inventory is full. I can't take this now.", Said());
+		Assert.Equal(4, Tile(im, 6).uses + Tile(im, 7).uses);
 		string saved = Names(im);
 		Scenes.Reset(prefs);
-		COD_Item[] again = { Scenes.Item("Stick of Gum", 2), Scenes.Item("Magnet and Thread"), Scenes.Item("Small Magnet") };
-		Scenes.Room(null, 1, db => { db.gum = again[0].gameObject; db.magnetThread = again[1].gameObject; db.smallMagnet = again[2].gameObject; });
+		COD_Item[] again = { Scenes.Item("Stick of Gum", 2), Scenes.Item("Magnet and Thread"), Scenes.Item("Small Magnet"), Scenes.Item("Needle", 2), Scenes.Item("Thread", 2) };
+		Scenes.Room(null, 1, db => { db.gum = again[0].gameObject; db.magnetThread = again[1].gameObject; db.smallMagnet = again[2].gameObject; db.needle = again[3].gameObject; db.thread = again[4].gameObject; });
 		im = Scenes.Inventory();
 		Assert.Equal(saved, Names(im));
 		Assert.Equal(1, Tile(im, 0).uses);

@@ -168,7 +168,7 @@ public class COD_GameManager : UnityEngine.MonoBehaviour
 
                     if (uTarget == null)
                     {
-                        this.ray = UnityEngine.Camera.main.ScreenPointToRay(UnityEngine.Input.mousePosition);
+                        this.ray = UnityEngine.Camera.main.ScreenPointToRay(cM);
 
                         if (UnityEngine.Physics.Raycast(this.ray, out this.hit))
                         {

@@ -91,7 +91,7 @@ public class COD_3x3Start : MonoBehaviour {
 		pScr.countdown = true;
 	}
 	public virtual void UnlockSound () {
-		audio.volume = COD_GameManager.soundVolume;
+		audio.volume = 0.01f*COD_GameManager.soundVolume;
 		audio.Play();
 	}
 	public virtual void Main () {}

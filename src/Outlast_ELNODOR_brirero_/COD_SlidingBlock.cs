@@ -138,7 +138,7 @@ public class COD_SlidingBlock : MonoBehaviour {
 					maxTop2 = transform.localPosition.y + 3.66f;
 				}
 				if(topHit2.distance < topHit.distance) {
-					maxTop = maxTop2;
+					maxTop = maxTop2 - h*1.22f;
 				}
 			}
 			if(Physics.Raycast (new Vector3(transform.position.x - 1.22f, transform.position.y, transform.position.z), Vector3.down, out botHit2, 10)) {
@@ -195,7 +195,7 @@ public class COD_SlidingBlock : MonoBehaviour {
 					maxLeft2 = transform.localPosition.x - 3.66f;
 				}
 				if(leftHit2.distance < leftHit.distance) {
-					maxLeft = maxLeft2;
+					maxLeft = maxLeft2 + w*1.22f;
 				}
 			}
 		}

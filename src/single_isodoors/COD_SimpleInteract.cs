@@ -99,6 +99,8 @@ public class COD_SimpleInteract : MonoBehaviour
 				ReduceTimer();
 			}
 		}
+		else if(activated == true && countdown == true)
+			ReduceTimer();
 	}
 				
 	// OverRides = 1

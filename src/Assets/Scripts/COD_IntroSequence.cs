@@ -36,7 +36,7 @@ public class COD_IntroSequence : MonoBehaviour
 		
 		yield return new WaitForSeconds (3.0f);
 		
-		audio.volume = COD_GameManager.soundVolume;
+		audio.volume = 0.01f*COD_GameManager.soundVolume;
 		audio.Play();
 		
 		StartCoroutine (Subtitles ());

@@ -198,6 +198,9 @@ public class COD_InvManager : UnityEngine.MonoBehaviour
 
         if (combine && combineObject != null)
         {
+            if (item1.uses > 1 && item2.uses > 1 && !CheckItem())
+                return;
+
             COD_Item newItem = (COD_Item)((UnityEngine.GameObject)UnityEngine.Object.Instantiate(combineObject, new UnityEngine.Vector3(0, 0, -200), UnityEngine.Quaternion.identity)).GetComponent(typeof(COD_Item));
 
             RemoveItem(item1.index);

@@ -27,7 +27,7 @@ public class COD_DoorTo3 : MonoBehaviour
 		else
 		{
 			textMgr.ChangeText(error, 3);
-			((Component)errorSound).audio.volume = COD_GameManager.soundVolume;
+			((Component)errorSound).audio.volume = 0.01f * COD_GameManager.soundVolume;
 			((Component)errorSound).audio.Play();
 		}
 	}

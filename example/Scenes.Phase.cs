@@ -1,4 +1,4 @@
-// Sounding objects (the phase, old note and video jobs).
+// Sounding objects (the phase, old note and video tests).
 using UnityEngine;
 
 public static partial class Scenes

@@ -1,4 +1,4 @@
-// Items put straight into the inventory (the card reader and chemistry jobs).
+// Items put straight into the inventory (the card reader and chemistry tests).
 using UnityEngine;
 
 public static partial class Scenes

@@ -12,7 +12,7 @@ public class DrawerPuzzleTests
 	}
 
 	[Fact]
-	public void P1_DrawerPuzzlesSlideThenRotateThenOpenTheDrawers()
+	public void DrawerPuzzlesSlideThenRotateThenOpenTheDrawers()
 	{
 		Reset();
 		// The sliding puzzle: right and bottom walls, the pin (layer 8, tip at its origin) and a block in its row.
@@ -156,7 +156,7 @@ public class DrawerPuzzleTests
 	static Vector3 Cell(int i) { return new Vector3((i % 3 - 1) * 6.25f, (1 - i / 3) * 6.25f, 0); }
 
 	[Fact]
-	public void P2_GridPuzzleAsksForThePieceThenSolvedIsSaved()
+	public void GridPuzzleAsksForThePieceThenSolvedIsSaved()
 	{
 		Reset();
 		// The model lies turned by (-90, 90, 0) in the puzzle: place its parts by where they must end up in the world.

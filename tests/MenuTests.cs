@@ -33,7 +33,7 @@ public class MenuTests
 	static float Alpha(string name) { return GameObject.Find(name).renderer.material.color.a; }
 
 	[Fact]
-	public void M1_StartSystemMakesGameManagerAndPaneOnceWithDefaultVolumes()
+	public void StartSystemMakesGameManagerAndPaneOnceWithDefaultVolumes()
 	{
 		Menu();
 		GameObject gm = GameObject.Find("GameManager"), pane = GameObject.Find("OptionsPane");
@@ -51,7 +51,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M2_NewGameKeepsVolumesAndAsksFirstWhenAGameIsInProgress()
+	public void NewGameKeepsVolumesAndAsksFirstWhenAGameIsInProgress()
 	{
 		Menu();
 		PlayerPrefs.SetInt("L1CX", 5);
@@ -79,7 +79,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M3_LoadGameGoesToTheLastLevelOrOneAndGoesWithoutAGame()
+	public void LoadGameGoesToTheLastLevelOrOneAndGoesWithoutAGame()
 	{
 		Menu(true, 2);
 		COD_GameManager.newGame = true;
@@ -96,7 +96,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M4_MenuButtonsSwitchFadeAndCreditsComeBack()
+	public void MenuButtonsSwitchFadeAndCreditsComeBack()
 	{
 		Menu();
 		Assert.Equal(360 - 3 * Host.time, GameObject.Find("Background").transform.eulerAngles.y, 1);
@@ -126,7 +126,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M5_SlidersSetAndSaveTheVolumes()
+	public void SlidersSetAndSaveTheVolumes()
 	{
 		Menu();
 		Tap("Options");
@@ -146,7 +146,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M6_InstructionsDragAndStayWithinBounds()
+	public void InstructionsDragAndStayWithinBounds()
 	{
 		Menu();
 		Tap("Controls");
@@ -165,7 +165,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M7_ExitQuitsAndEscapeAsksFirstThenSavesTheCamera()
+	public void ExitQuitsAndEscapeAsksFirstThenSavesTheCamera()
 	{
 		Menu();
 		Tap("Exit");
@@ -190,7 +190,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void G9_RoomOptionsOpenSwitchCloseHideAndExit()
+	public void RoomOptionsOpenSwitchCloseHideAndExit()
 	{
 		Room();
 		COD_OptionsManager om = GameObject.Find("OptionsManager").GetComponent<COD_OptionsManager>();

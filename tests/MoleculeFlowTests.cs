@@ -4,7 +4,7 @@ using Xunit;
 public class MoleculeFlowTests
 {
 	[Fact]
-	public void P9_MoleculeDotsMoveToAFreePlaceOrTurnTheirRingUntilSolved()
+	public void MoleculeDotsMoveToAFreePlaceOrTurnTheirRingUntilSolved()
 	{
 		Scenes.Reset();
 		Scenes.GameManager();
@@ -66,7 +66,7 @@ public class MoleculeFlowTests
 	}
 
 	[Fact]
-	public void F1_LoadScreenFadesOutAndTheNextLevelFadesIn()
+	public void LoadScreenFadesOutAndTheNextLevelFadesIn()
 	{
 		Scenes.Reset();
 		COD_FadeLevelIn fade = null;
@@ -116,7 +116,7 @@ public class MoleculeFlowTests
 	}
 
 	[Fact]
-	public void F2_IntroPlaysOnceThenHandsControlBack()
+	public void IntroPlaysOnceThenHandsControlBack()
 	{
 		Scenes.Reset();
 		COD_IntroSequence intro = null;
@@ -157,7 +157,7 @@ public class MoleculeFlowTests
 	}
 
 	[Fact]
-	public void F3_EndingShowsTheFigureThenTheCreditsThenTheMenu()
+	public void EndingShowsTheFigureThenTheCreditsThenTheMenu()
 	{
 		Scenes.Reset();
 		bool menu = false;

@@ -34,7 +34,7 @@ public class NoteTests
 	}
 
 	[Fact]
-	public void G8_NotesAreAddedSavedScrolledOpenedAndClosed()
+	public void NotesAreAddedSavedScrolledOpenedAndClosed()
 	{
 		Scenes.Reset();
 		COD_GameManager.newGame = true;

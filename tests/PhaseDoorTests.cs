@@ -14,7 +14,7 @@ public class PhaseDoorTests
 	static GameObject WhiteOut() { GameObject w = Quad("WhiteOut"); Add<BoxCollider>(w); return w; }
 
 	[Fact]
-	public void P3_PhaseDatesOpenWithTheCluesSolveOnceAndPhaseBetweenLevels()
+	public void PhaseDatesOpenWithTheCluesSolveOnceAndPhaseBetweenLevels()
 	{
 		Reset();
 		GameManager();
@@ -81,7 +81,7 @@ public class PhaseDoorTests
 	}
 
 	[Fact]
-	public void P4_OldNoteCipherLaysOutCyclesSymbolsAsksBeforeResetAndCloses()
+	public void OldNoteCipherLaysOutCyclesSymbolsAsksBeforeResetAndCloses()
 	{
 		Reset();
 		GameManager();
@@ -136,7 +136,7 @@ public class PhaseDoorTests
 	}
 
 	[Fact]
-	public void P5_VideoThenThePhoneCallUnlocksTheDoorToTheEnding()
+	public void VideoThenThePhoneCallUnlocksTheDoorToTheEnding()
 	{
 		Reset();
 		GameManager();

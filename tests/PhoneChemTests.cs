@@ -24,7 +24,7 @@ public class PhoneChemTests
 	}
 
 	[Fact]
-	public void P6_PhoneRiddleOnceErrorExtrasAndClear()
+	public void PhoneRiddleOnceErrorExtrasAndClear()
 	{
 		COD_PhoneMgr pm = null;
 		Scenes.Reset();
@@ -76,7 +76,7 @@ public class PhoneChemTests
 	}
 
 	[Fact]
-	public void P7_CardReaderTakes31OnlyAfterTheSwipeAndOpensTheDoor()
+	public void CardReaderTakes31OnlyAfterTheSwipeAndOpensTheDoor()
 	{
 		COD_CRManager mgr = null;
 		Transform pad = null;
@@ -157,7 +157,7 @@ public class PhoneChemTests
 	}
 
 	[Fact]
-	public void P8_ChemSheetAnswersThenChemicalsHobSpoonAndTowel()
+	public void ChemSheetAnswersThenChemicalsHobSpoonAndTowel()
 	{
 		COD_ChemPuzzleMgr cpm = null;
 		COD_Hob hob = null;

@@ -7,7 +7,7 @@ using Xunit;
 public class RoomTests
 {
 	[Fact]
-	public void G3_LevelManagersAreCreatedOnceAndLeaveInTheMenu()
+	public void LevelManagersAreCreatedOnceAndLeaveInTheMenu()
 	{
 		Scenes.Reset();
 		Host.RegisterLevel(1, () => { Scenes.MainCamera(); Scenes.Subtitles(); });
@@ -41,7 +41,7 @@ public class RoomTests
 	static Camera Cam(string name) { return GameObject.Find(name).camera; }
 
 	[Fact]
-	public void G5_InventoryTakesSelectsUsesCombinesScrollsAndIsRestored()
+	public void InventoryTakesSelectsUsesCombinesScrollsAndIsRestored()
 	{
 		string prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
 		Scenes.Reset(prefs);
@@ -93,7 +93,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void G7_OldPhotoGumAndPhoneActions()
+	public void OldPhotoGumAndPhoneActions()
 	{
 		Scenes.Reset();
 		COD_Item photo = Scenes.Item("Old Photograph"), gum = Scenes.Item("Stick of Gum"), phone = Scenes.Item("Phone");
@@ -138,7 +138,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void G11_InteractablesTalkGiveItemsAndNotesAndStayGone()
+	public void InteractablesTalkGiveItemsAndNotesAndStayGone()
 	{
 		Scenes.Reset();
 		GameObject key = Scenes.Item("Small Key").gameObject, spoon = Scenes.Item("Spoon").gameObject, bx = Scenes.RawNote("BX"), lt = Scenes.RawNote("LT");

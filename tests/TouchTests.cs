@@ -10,7 +10,7 @@ public class TouchTests
 	static void Touch(TouchPhase phase, Vector2 at, Vector2 delta = default) { Host.SetTouches(new Touch(phase, at, delta, 1 / 60f)); Host.Step(); }
 
 	[Fact]
-	public void G1_TouchesBecomeMessagesOnTheObjectHit()
+	public void TouchesBecomeMessagesOnTheObjectHit()
 	{
 		Scenes.Reset();
 		COD_GameManager gm = Scenes.Room();
@@ -46,7 +46,7 @@ public class TouchTests
 	}
 
 	[Fact]
-	public void G2_BackgroundDragsTurnTheCameraWithinItsPitchAndAreSaved()
+	public void BackgroundDragsTurnTheCameraWithinItsPitchAndAreSaved()
 	{
 		COD_SphericalCamera sc = null;
 		Scenes.Reset();
@@ -82,7 +82,7 @@ public class TouchTests
 	}
 
 	[Fact]
-	public void G6_AnItemDraggedOntoTheObjectThatNeedsItIsUsedUp()
+	public void AnItemDraggedOntoTheObjectThatNeedsItIsUsedUp()
 	{
 		Scenes.Reset();
 		Scenes.Room();
@@ -115,7 +115,7 @@ public class TouchTests
 	}
 
 	[Fact]
-	public void G10_ATriggerFadesToAViewAndTheBackButtonReturns()
+	public void ATriggerFadesToAViewAndTheBackButtonReturns()
 	{
 		Scenes.Reset();
 		Scenes.Room();
@@ -146,7 +146,7 @@ public class TouchTests
 	}
 
 	[Fact]
-	public void G10_BackButtonsFollowTheirOverrides()
+	public void BackButtonsFollowTheirOverrides()
 	{
 		Scenes.Reset();
 		Scenes.Room();

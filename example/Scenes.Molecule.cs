@@ -1,4 +1,4 @@
-// The molecule puzzle (P9) and what the flow jobs share.
+// The molecule puzzle prefab (the molecule and chemistry bench tests).
 using UnityEngine;
 
 public static partial class Scenes

@@ -185,12 +185,12 @@ public class COD_InvManager : UnityEngine.MonoBehaviour
 
         for (int i = 0; i < item1.combinations.length; i++)
         {
-            string combo = (string)((object)item1.combinations[i]);
+            string combo = (string)item1.combinations[i];
 
             if (combo == item2.itemName)
             {
                 combine = true;
-                combineObject = (UnityEngine.GameObject)((object)item1.products[i]);
+                combineObject = (UnityEngine.GameObject)item1.products[i];
 
                 break;
             }

@@ -10,8 +10,8 @@ public class COD_DoorTo2 : MonoBehaviour
 		PlayerPrefs.SetFloat("L2CY", 0);
 		loadingScreen = (GameObject)Object.Instantiate(loadingScreen, new Vector3(0, -200, -39), Quaternion.identity);
 		COD_LoadScreen _loadScreen = loadingScreen.GetComponent<COD_LoadScreen>();
-		StartCoroutine(_loadScreen.Load(2, ((Component)this).audio.clip.length));
-		((Component)this).audio.volume = 0.01f * COD_GameManager.soundVolume;
-		((Component)this).audio.Play();
+		StartCoroutine(_loadScreen.Load(2, audio.clip.length));
+		audio.volume = 0.01f * COD_GameManager.soundVolume;
+		audio.Play();
 	}
 }

@@ -10,7 +10,7 @@ public class COD_DoorTo3 : MonoBehaviour
 	public void Start()
 	{
 		textMgr = (COD_TextManager)GameObject.Find("Subtitles").GetComponent(typeof(COD_TextManager));
-		errorSound = ((Component)this).transform.FindChild("ErrorSound");
+		errorSound = transform.FindChild("ErrorSound");
 	}
 	public void Trigger()
 	{
@@ -20,15 +20,15 @@ public class COD_DoorTo3 : MonoBehaviour
 			PlayerPrefs.SetFloat("L3CY", 0);
 			loadingScreen = (GameObject)Object.Instantiate(loadingScreen, new Vector3(0, -200, -39), Quaternion.identity);
 			COD_LoadScreen _loadScreen = loadingScreen.GetComponent<COD_LoadScreen>();
-			StartCoroutine(_loadScreen.Load(3, ((Component)this).audio.clip.length));
-			((Component)this).audio.volume = 0.01f * COD_GameManager.soundVolume;
-			((Component)this).audio.Play();
+			StartCoroutine(_loadScreen.Load(3, audio.clip.length));
+			audio.volume = 0.01f * COD_GameManager.soundVolume;
+			audio.Play();
 		}
 		else
 		{
 			textMgr.ChangeText(error, 3);
-			((Component)errorSound).audio.volume = 0.01f * COD_GameManager.soundVolume;
-			((Component)errorSound).audio.Play();
+			errorSound.audio.volume = 0.01f * COD_GameManager.soundVolume;
+			errorSound.audio.Play();
 		}
 	}
 }

@@ -20,23 +20,23 @@ public class COD_FadeLevelIn : MonoBehaviour
 		{
 			if (PlayerPrefs.GetInt(reference) == 0)
 			{
-				((Behaviour)((Component)this).guiTexture).enabled = true;
+				guiTexture.enabled = true;
 			}
 			else
 			{
-				UnityEngine.Object.Destroy(((Component)this).gameObject);
+				UnityEngine.Object.Destroy(gameObject);
 			}
 		}
 		else
 		{
-			((Behaviour)((Component)this).guiTexture).enabled = true;
+			guiTexture.enabled = true;
 		}
 	}
 	public void Start()
 	{
-		((Component)this).guiTexture.pixelInset = new Rect((float)(-Screen.width / 2), (float)(-Screen.height / 2), (float)Screen.width, (float)Screen.height);
+		guiTexture.pixelInset = new Rect((float)(-Screen.width / 2), (float)(-Screen.height / 2), (float)Screen.width, (float)Screen.height);
 		music = GameObject.Find("MusicMgr");
-		if ((UnityEngine.Object)music != (UnityEngine.Object)null)
+		if (music != null)
 		{
 			musicScr = (COD_MusicController)music.GetComponent(typeof(COD_MusicController));
 			musicScr.modifier = 0;
@@ -46,14 +46,14 @@ public class COD_FadeLevelIn : MonoBehaviour
 	}
 	public void Update()
 	{
-		Color _colorTemp = ((Component)this).guiTexture.color;
+		Color _colorTemp = guiTexture.color;
 		_colorTemp.a = alpha;
-		((Component)this).guiTexture.color = _colorTemp;
+		guiTexture.color = _colorTemp;
 		alpha -= 0.2f * Time.deltaTime;
 		alpha = Mathf.Clamp(alpha, 0, 1);
 		if (alpha == 0)
 		{
-			UnityEngine.Object.Destroy(((Component)this).gameObject);
+			UnityEngine.Object.Destroy(gameObject);
 		}
 	}
 }

@@ -12,30 +12,30 @@ public class COD_FadeLevelMesh : MonoBehaviour
 	private bool fadeOut;
 	public IEnumerator Start()
 	{
-		((Component)this).renderer.material.color = Color.black;
+		renderer.material.color = Color.black;
 		if (needsRef)
 		{
 			if (PlayerPrefs.GetInt(reference) == 0)
 			{
-				((Component)this).renderer.enabled = true;
+				renderer.enabled = true;
 			}
 			else
 			{
-				UnityEngine.Object.Destroy(((Component)this).gameObject);
+				UnityEngine.Object.Destroy(gameObject);
 			}
 		}
 		else
 		{
-			((Component)this).renderer.enabled = true;
+			renderer.enabled = true;
 		}
 		while (alpha > 0)
 		{
 			alpha = Mathf.MoveTowards(alpha, 0, 0.25f * Time.deltaTime);
-			Color _colorTemp = ((Component)this).renderer.material.color;
+			Color _colorTemp = renderer.material.color;
 			_colorTemp.a = alpha;
-			((Component)this).renderer.material.color = _colorTemp;
+			renderer.material.color = _colorTemp;
 			yield return null;
 		}
-		UnityEngine.Object.Destroy(((Component)this).gameObject);
+		UnityEngine.Object.Destroy(gameObject);
 	}
 }

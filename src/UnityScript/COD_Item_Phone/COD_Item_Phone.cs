@@ -19,7 +19,7 @@ public class COD_Item_Phone : MonoBehaviour
 		transitionMgr = GameObject.Find("TransitionManager");
 		transitionScr = (COD_FadeCamera)transitionMgr.GetComponent(typeof(COD_FadeCamera));
 		gM = GameObject.Find("GameManager");
-		if (((Object)mainCam.transform.parent).name != "Phone")
+		if (mainCam.transform.parent.name != "Phone")
 		{
 			yield return new WaitForSeconds(0.25f);
 			if (!mainCam.camera.isOrthoGraphic)
@@ -29,15 +29,15 @@ public class COD_Item_Phone : MonoBehaviour
 				mainCam.SendMessage("DisableRotation");
 			}
 			Transform bButton = mainCam.transform.FindChild("BackButton");
-			if ((UnityEngine.Object)phone == (UnityEngine.Object)null)
+			if (phone == null)
 			{
 				phone = (GameObject)Object.Instantiate(prefab, new Vector3(25, 40, 0), Quaternion.identity);
-				((Object)phone).name = "Phone";
+				phone.name = "Phone";
 			}
 			phoneTransition = phone.GetComponent<COD_RootOverride>();
-			if ((UnityEngine.Object)bButton != (UnityEngine.Object)null)
+			if (bButton != null)
 			{
-				COD_BackButton bButtonScr = (COD_BackButton)((Component)bButton).GetComponent(typeof(COD_BackButton));
+				COD_BackButton bButtonScr = (COD_BackButton)bButton.GetComponent(typeof(COD_BackButton));
 				phoneTransition.previousBBTarget = bButtonScr.dest;
 			}
 			phoneTransition.previousCamPos = mainCam.transform.parent;

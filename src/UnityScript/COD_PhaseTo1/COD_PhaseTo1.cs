@@ -43,14 +43,14 @@ public class COD_PhaseTo1 : MonoBehaviour
 		PlayerPrefs.SetInt("Level1Phase", 1);
 		PlayerPrefs.Save();
 		music = GameObject.Find("MusicMgr");
-		if ((UnityEngine.Object)music != (UnityEngine.Object)null)
+		if (music != null)
 		{
 			musicScr = (COD_MusicController)music.GetComponent(typeof(COD_MusicController));
 			StartCoroutine(musicScr.ChangeModifier(0));
 		}
-		((Component)this).audio.volume = 0.01f * COD_GameManager.soundVolume;
-		((Component)this).audio.Play();
-		yield return new WaitForSeconds(((Component)this).audio.clip.length);
+		audio.volume = 0.01f * COD_GameManager.soundVolume;
+		audio.Play();
+		yield return new WaitForSeconds(audio.clip.length);
 		Application.LoadLevel(1);
 	}
 	public void Update()

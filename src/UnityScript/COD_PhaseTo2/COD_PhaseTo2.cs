@@ -21,7 +21,7 @@ public class COD_PhaseTo2 : MonoBehaviour
 	}
 	public void Start()
 	{
-		((Component)this).renderer.enabled = false;
+		renderer.enabled = false;
 		mainCam = GameObject.FindWithTag("MainCamera");
 		mainCamScr = (COD_SphericalCamera)mainCam.GetComponent(typeof(COD_SphericalCamera));
 		transitionMgr = GameObject.Find("TransitionManager");
@@ -63,14 +63,14 @@ public class COD_PhaseTo2 : MonoBehaviour
 		PlayerPrefs.SetInt("Level2Phase", 1);
 		PlayerPrefs.Save();
 		music = GameObject.Find("MusicMgr");
-		if ((UnityEngine.Object)music != (UnityEngine.Object)null)
+		if (music != null)
 		{
 			musicScr = (COD_MusicController)music.GetComponent(typeof(COD_MusicController));
 			StartCoroutine(musicScr.ChangeModifier(0));
 		}
-		((Component)this).audio.volume = 0.01f * COD_GameManager.soundVolume;
-		((Component)this).audio.Play();
-		yield return new WaitForSeconds(((Component)this).audio.clip.length);
+		audio.volume = 0.01f * COD_GameManager.soundVolume;
+		audio.Play();
+		yield return new WaitForSeconds(audio.clip.length);
 		Application.LoadLevel(2);
 	}
 	public void Update()

@@ -6,6 +6,6 @@ public class COD_CloseNote : MonoBehaviour
 	public Transform pScr;
 	public void Actions()
 	{
-		((Component)pScr).SendMessage("Close");
+		pScr.SendMessage("Close");
 	}
 }

@@ -6,7 +6,7 @@ public class COD_CloseNotes : MonoBehaviour
 	private COD_NoteManager pScr;
 	public void Start()
 	{
-		pScr = (COD_NoteManager)((Component)((Component)this).transform.parent.parent).GetComponent(typeof(COD_NoteManager));
+		pScr = (COD_NoteManager)transform.parent.parent.GetComponent(typeof(COD_NoteManager));
 	}
 	public void Actions()
 	{

@@ -53,7 +53,7 @@ public class COD_DrawerPuzzles : MonoBehaviour
 	{
 		if (PlayerPrefs.GetInt ("SlidingComplete") == 0) {
 			if (slidingPuzzle == null) {
-				slidingPuzzle = (GameObject)(Instantiate (slidingPuzzlePrefab, new Vector3 (-25, -32.5f, 0), Quaternion.identity) as GameObject);
+				slidingPuzzle = Instantiate (slidingPuzzlePrefab, new Vector3 (-25, -32.5f, 0), Quaternion.identity) as GameObject;
 				slidingPuzzle.name = "Sliding_Puzzle";
 				slidingPuzzle.transform.parent = this.transform;
 			}
@@ -65,7 +65,7 @@ public class COD_DrawerPuzzles : MonoBehaviour
 
 		if (PlayerPrefs.GetInt ("SlidingComplete") == 1 && PlayerPrefs.GetInt ("RotatingComplete") == 0) {
 			if (rotatingPuzzle == null) {
-				rotatingPuzzle = (GameObject)(Instantiate (rotatingPuzzlePrefab, new Vector3 (0, 0, 45), Quaternion.identity) as GameObject);
+				rotatingPuzzle = Instantiate (rotatingPuzzlePrefab, new Vector3 (0, 0, 45), Quaternion.identity) as GameObject;
 				rotatingPuzzle.name = "Rotating_Puzzle";
 				rotatingPuzzle.transform.parent = this.transform;
 			}
@@ -88,7 +88,7 @@ public class COD_DrawerPuzzles : MonoBehaviour
 		PlayerPrefs.Save ();
 		
 		if (rotatingPuzzle == null) {
-			rotatingPuzzle = (GameObject)(Instantiate (rotatingPuzzlePrefab, new Vector3 (0, 0, 45), Quaternion.identity) as GameObject);
+			rotatingPuzzle = Instantiate (rotatingPuzzlePrefab, new Vector3 (0, 0, 45), Quaternion.identity) as GameObject;
 			rotatingPuzzle.name = "Rotating_Puzzle";
 			rotatingPuzzle.transform.parent = this.transform;
 		}

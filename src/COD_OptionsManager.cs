@@ -48,60 +48,46 @@ public class COD_OptionsManager : MonoBehaviour {
 		edg_T.transform.localPosition = new Vector3(0, 4.5f, -3);
 		edg_B.transform.localPosition = new Vector3(0, -4.5f, -3);
 		
-		int cnr_LT_alpha = 0;
-		Color cnr_LTcol = cnr_LT.renderer.material.color; cnr_LTcol.a = cnr_LT_alpha;
+		Color cnr_LTcol = cnr_LT.renderer.material.color; cnr_LTcol.a = 0;
 		cnr_LT.renderer.material.color = cnr_LTcol;
 		
-		int cnr_LB_alpha = 0;
-		Color cnr_LBcol = cnr_LB.renderer.material.color; cnr_LBcol.a = cnr_LB_alpha;
+		Color cnr_LBcol = cnr_LB.renderer.material.color; cnr_LBcol.a = 0;
 		cnr_LB.renderer.material.color = cnr_LBcol;
 		
-		int cnr_RT_alpha = 0;
-		Color cnr_RTcol = cnr_RT.renderer.material.color; cnr_RTcol.a = cnr_RT_alpha;
+		Color cnr_RTcol = cnr_RT.renderer.material.color; cnr_RTcol.a = 0;
 		cnr_RT.renderer.material.color = cnr_RTcol;
 		
-		int cnr_RB_alpha = 0;
-		Color cnr_RBcol = cnr_RB.renderer.material.color; cnr_RBcol.a = cnr_RB_alpha;
+		Color cnr_RBcol = cnr_RB.renderer.material.color; cnr_RBcol.a = 0;
 		cnr_RB.renderer.material.color = cnr_RBcol;
 		
-		int edg_R_alpha = 0;
-		Color edg_Rcol = edg_R.renderer.material.color; edg_Rcol.a = edg_R_alpha;
+		Color edg_Rcol = edg_R.renderer.material.color; edg_Rcol.a = 0;
 		edg_R.renderer.material.color = edg_Rcol;
 		
-		int edg_L_alpha = 0;
-		Color edg_Lcol = edg_L.renderer.material.color; edg_Lcol.a = edg_L_alpha;
+		Color edg_Lcol = edg_L.renderer.material.color; edg_Lcol.a = 0;
 		edg_L.renderer.material.color = edg_Lcol;
 		
-		int edg_T_alpha = 0;
-		Color edg_Tcol = edg_T.renderer.material.color; edg_Tcol.a = edg_T_alpha;
+		Color edg_Tcol = edg_T.renderer.material.color; edg_Tcol.a = 0;
 		edg_T.renderer.material.color = edg_Tcol;
 		
-		int edg_B_alpha = 0;
-		Color edg_Bcol = edg_B.renderer.material.color; edg_Bcol.a = edg_B_alpha;
+		Color edg_Bcol = edg_B.renderer.material.color; edg_Bcol.a = 0;
 		edg_B.renderer.material.color = edg_Bcol;
 		
-		int centre_alpha = 0;
-		Color centrecol = centre.renderer.material.color; centrecol.a = centre_alpha;
+		Color centrecol = centre.renderer.material.color; centrecol.a = 0;
 		centre.renderer.material.color = centrecol;
 		
-		int bg_alpha = 0;
-		Color bgcol = bg.renderer.material.color; bgcol.a = bg_alpha;
+		Color bgcol = bg.renderer.material.color; bgcol.a = 0;
 		bg.renderer.material.color = bgcol;
 		
-		int logo_alpha = 0;
-		Color logocol = mainMat.color; logocol.a = logo_alpha;
+		Color logocol = mainMat.color; logocol.a = 0;
 		mainMat.color = logocol;
 		
-		float edg_Twidth = this.width - 2;
-		Vector3 edg_TScale = edg_T.transform.localScale; edg_TScale.x = edg_Twidth;
+		Vector3 edg_TScale = edg_T.transform.localScale; edg_TScale.x = this.width - 2;
 		edg_T.transform.localScale = edg_TScale;
 		
-		float edg_Bwidth = this.width - 2;
-		Vector3 edg_BScale = edg_B.transform.localScale; edg_BScale.x = edg_Bwidth;
+		Vector3 edg_BScale = edg_B.transform.localScale; edg_BScale.x = this.width - 2;
 		edg_B.transform.localScale = edg_BScale;
 		
-		float centrewidth = this.width - 2;
-		Vector3 centreScale = centre.transform.localScale; centreScale.x = centrewidth;
+		Vector3 centreScale = centre.transform.localScale; centreScale.x = this.width - 2;
 		centre.transform.localScale = centreScale;
 		
 		currentPanel = main;
@@ -130,49 +116,38 @@ public class COD_OptionsManager : MonoBehaviour {
 			while(alpha < 1) {
 				alpha = Mathf.MoveTowards(alpha, 1, 2*Time.deltaTime);
 				
-				float cnr_LT_alpha = alpha;
-				Color cnr_LTcol = cnr_LT.renderer.material.color; cnr_LTcol.a = cnr_LT_alpha;
+				Color cnr_LTcol = cnr_LT.renderer.material.color; cnr_LTcol.a = alpha;
 				cnr_LT.renderer.material.color = cnr_LTcol;
 				
-				float cnr_LB_alpha = alpha;
-				Color cnr_LBcol = cnr_LB.renderer.material.color; cnr_LBcol.a = cnr_LB_alpha;
+				Color cnr_LBcol = cnr_LB.renderer.material.color; cnr_LBcol.a = alpha;
 				cnr_LB.renderer.material.color = cnr_LBcol;
 				
-				float cnr_RT_alpha = alpha;
-				Color cnr_RTcol = cnr_RT.renderer.material.color; cnr_RTcol.a = cnr_RT_alpha;
+				Color cnr_RTcol = cnr_RT.renderer.material.color; cnr_RTcol.a = alpha;
 				cnr_RT.renderer.material.color = cnr_RTcol;
 				
-				float cnr_RB_alpha = alpha;
-				Color cnr_RBcol = cnr_RB.renderer.material.color; cnr_RBcol.a = cnr_RB_alpha;
+				Color cnr_RBcol = cnr_RB.renderer.material.color; cnr_RBcol.a = alpha;
 				cnr_RB.renderer.material.color = cnr_RBcol;
 				
-				float edg_R_alpha = alpha;
-				Color edg_Rcol = edg_R.renderer.material.color; edg_Rcol.a = edg_R_alpha;
+				Color edg_Rcol = edg_R.renderer.material.color; edg_Rcol.a = alpha;
 				edg_R.renderer.material.color = edg_Rcol;
 				
-				float edg_L_alpha = alpha;
-				Color edg_Lcol = edg_L.renderer.material.color; edg_Lcol.a = edg_L_alpha;
+				Color edg_Lcol = edg_L.renderer.material.color; edg_Lcol.a = alpha;
 				edg_L.renderer.material.color = edg_Lcol;
 				
-				float edg_T_alpha = alpha;
-				Color edg_Tcol = edg_T.renderer.material.color; edg_Tcol.a = edg_T_alpha;
+				Color edg_Tcol = edg_T.renderer.material.color; edg_Tcol.a = alpha;
 				edg_T.renderer.material.color = edg_Tcol;
 				
-				float edg_B_alpha = alpha;
-				Color edg_Bcol = edg_B.renderer.material.color; edg_Bcol.a = edg_B_alpha;
+				Color edg_Bcol = edg_B.renderer.material.color; edg_Bcol.a = alpha;
 				edg_B.renderer.material.color = edg_Bcol;
 				
-				float centre_alpha = alpha;
-				Color centrecol = centre.renderer.material.color; centrecol.a = centre_alpha;
+				Color centrecol = centre.renderer.material.color; centrecol.a = alpha;
 				centre.renderer.material.color = centrecol;
 				
-				float bg_alpha = alpha;
-				Color bgcol = bg.renderer.material.color; bgcol.a = bg_alpha;
+				Color bgcol = bg.renderer.material.color; bgcol.a = alpha;
 				bg.renderer.material.color = bgcol;
 				
 				for(int i = 0; i < children.Length; i++) {
-					float child_alpha = alpha;
-					Color childcol = children[i].material.color; childcol.a = child_alpha;
+					Color childcol = children[i].material.color; childcol.a = alpha;
 					children[i].material.color = childcol;
 				}
 				
@@ -192,49 +167,38 @@ public class COD_OptionsManager : MonoBehaviour {
 			while(alpha > 0) {
 				alpha = Mathf.MoveTowards(alpha, 0, 2*Time.deltaTime);
 				
-				float cnr_LT_alpha = alpha;
-				Color cnr_LTcol = cnr_LT.renderer.material.color; cnr_LTcol.a = cnr_LT_alpha;
+				Color cnr_LTcol = cnr_LT.renderer.material.color; cnr_LTcol.a = alpha;
 				cnr_LT.renderer.material.color = cnr_LTcol;
 				
-				float cnr_LB_alpha = alpha;
-				Color cnr_LBcol = cnr_LB.renderer.material.color; cnr_LBcol.a = cnr_LB_alpha;
+				Color cnr_LBcol = cnr_LB.renderer.material.color; cnr_LBcol.a = alpha;
 				cnr_LB.renderer.material.color = cnr_LBcol;
 				
-				float cnr_RT_alpha = alpha;
-				Color cnr_RTcol = cnr_RT.renderer.material.color; cnr_RTcol.a = cnr_RT_alpha;
+				Color cnr_RTcol = cnr_RT.renderer.material.color; cnr_RTcol.a = alpha;
 				cnr_RT.renderer.material.color = cnr_RTcol;
 				
-				float cnr_RB_alpha = alpha;
-				Color cnr_RBcol = cnr_RB.renderer.material.color; cnr_RBcol.a = cnr_RB_alpha;
+				Color cnr_RBcol = cnr_RB.renderer.material.color; cnr_RBcol.a = alpha;
 				cnr_RB.renderer.material.color = cnr_RBcol;
 				
-				float edg_R_alpha = alpha;
-				Color edg_Rcol = edg_R.renderer.material.color; edg_Rcol.a = edg_R_alpha;
+				Color edg_Rcol = edg_R.renderer.material.color; edg_Rcol.a = alpha;
 				edg_R.renderer.material.color = edg_Rcol;
 				
-				float edg_L_alpha = alpha;
-				Color edg_Lcol = edg_L.renderer.material.color; edg_Lcol.a = edg_L_alpha;
+				Color edg_Lcol = edg_L.renderer.material.color; edg_Lcol.a = alpha;
 				edg_L.renderer.material.color = edg_Lcol;
 				
-				float edg_T_alpha = alpha;
-				Color edg_Tcol = edg_T.renderer.material.color; edg_Tcol.a = edg_T_alpha;
+				Color edg_Tcol = edg_T.renderer.material.color; edg_Tcol.a = alpha;
 				edg_T.renderer.material.color = edg_Tcol;
 				
-				float edg_B_alpha = alpha;
-				Color edg_Bcol = edg_B.renderer.material.color; edg_Bcol.a = edg_B_alpha;
+				Color edg_Bcol = edg_B.renderer.material.color; edg_Bcol.a = alpha;
 				edg_B.renderer.material.color = edg_Bcol;
 				
-				float centre_alpha = alpha;
-				Color centrecol = centre.renderer.material.color; centrecol.a = centre_alpha;
+				Color centrecol = centre.renderer.material.color; centrecol.a = alpha;
 				centre.renderer.material.color = centrecol;
 				
-				float bg_alpha = alpha;
-				Color bgcol = bg.renderer.material.color; bgcol.a = bg_alpha;
+				Color bgcol = bg.renderer.material.color; bgcol.a = alpha;
 				bg.renderer.material.color = bgcol;
 				
 				for(int i = 0; i < children.Length; i++) {
-					float child_alpha = alpha;
-					Color childcol = children[i].material.color; childcol.a = child_alpha;
+					Color childcol = children[i].material.color; childcol.a = alpha;
 					children[i].material.color = childcol;
 				}
 				
@@ -257,8 +221,7 @@ public class COD_OptionsManager : MonoBehaviour {
 				alpha = Mathf.MoveTowards(alpha, 0, 2*Time.deltaTime);
 				
 				for(int i = 0; i < children.Length; i++) {
-					float child_alpha = alpha;
-					Color childcol = children[i].material.color; childcol.a = child_alpha;
+					Color childcol = children[i].material.color; childcol.a = alpha;
 					children[i].material.color = childcol;
 				}
 				yield return null;
@@ -274,8 +237,7 @@ public class COD_OptionsManager : MonoBehaviour {
 				alpha = Mathf.MoveTowards(alpha, 1, 2*Time.deltaTime);
 				
 				for(int i = 0; i < children.Length; i++) {
-					float child_alpha = alpha;
-					Color childcol = children[i].material.color; childcol.a = child_alpha;
+					Color childcol = children[i].material.color; childcol.a = alpha;
 					children[i].material.color = childcol;
 				}
 				yield return null;

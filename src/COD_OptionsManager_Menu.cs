@@ -15,8 +15,7 @@ public class COD_OptionsManager_Menu : MonoBehaviour {
 	public virtual void Start () {
 		gM = (COD_GameManager)GameObject.Find("GameManager").GetComponent(typeof(COD_GameManager));
 		
-		int logo_alpha = 1;
-		Color logocol = mainMat.color; logocol.a = logo_alpha;
+		Color logocol = mainMat.color; logocol.a = 1;
 		mainMat.color = logocol;
 		
 		float width = Screen.width, height = Screen.height;
@@ -49,8 +48,7 @@ public class COD_OptionsManager_Menu : MonoBehaviour {
 				alpha = Mathf.MoveTowards(alpha, 1, 2*Time.deltaTime);
 
 				for(int i = 0; i < children.Length; i++) {
-					float child_alpha = alpha;
-					Color childcol = children[i].material.color; childcol.a = child_alpha;
+					Color childcol = children[i].material.color; childcol.a = alpha;
 					children[i].material.color = childcol;
 				}
 				
@@ -71,8 +69,7 @@ public class COD_OptionsManager_Menu : MonoBehaviour {
 				alpha = Mathf.MoveTowards(alpha, 0, 2*Time.deltaTime);
 				
 				for(int i = 0; i < children.Length; i++) {
-					float child_alpha = alpha;
-					Color childcol = children[i].material.color; childcol.a = child_alpha;
+					Color childcol = children[i].material.color; childcol.a = alpha;
 					children[i].material.color = childcol;
 				}
 				yield return null;
@@ -88,8 +85,7 @@ public class COD_OptionsManager_Menu : MonoBehaviour {
 				alpha = Mathf.MoveTowards(alpha, 1, 2*Time.deltaTime);
 				
 				for(int i = 0; i < children.Length; i++) {
-					float child_alpha = alpha;
-					Color childcol = children[i].material.color; childcol.a = child_alpha;
+					Color childcol = children[i].material.color; childcol.a = alpha;
 					children[i].material.color = childcol;
 				}
 				yield return null;

@@ -123,10 +123,7 @@ public class COD_Pin : MonoBehaviour
 				Vector3 uaa = transform.localPosition;
 				uaa.x = uaa.x + pMScript.normDelta.x;
 				uaa.x = Mathf.Clamp(uaa.x, -6.94f, maxLeft);
-				float next = uaa.x;
-				Vector3 uaa2 = transform.localPosition;
-				uaa2.x = next;
-				transform.localPosition = uaa2;
+				transform.localPosition = uaa;
 			}
 			
 			if(selected == false && dropped == true)

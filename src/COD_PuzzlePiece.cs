@@ -119,17 +119,13 @@ public class COD_PuzzlePiece : MonoBehaviour {
 				}else{
 					if (transform.position.y >= startPosition.y+6.25f){
 						var v3C = this.transform.position;
-						var fC = startPosition.y+6.25f;
-
-						v3C.y = fC;
+						v3C.y = startPosition.y+6.25f;
 						this.transform.position = v3C;
 					}
 
 					if (transform.position.y <= startPosition.y){
 						var v3D = this.transform.position;
-						var fD = startPosition.y;
-
-						v3D.y = fD;
+						v3D.y = startPosition.y;
 						this.transform.position = v3D;
 					}
 					audio.Play();
@@ -149,17 +145,13 @@ public class COD_PuzzlePiece : MonoBehaviour {
 				}else{
 					if (transform.position.y <= startPosition.y-6.25f){
 						var v3G = this.transform.position;
-						var fG = startPosition.y-6.25f;
-
-						v3G.y = fG;
+						v3G.y = startPosition.y-6.25f;
 						this.transform.position = v3G;
 					}
 
 					if (transform.position.y >= startPosition.y){
 						var v3H = this.transform.position;
-						var fH = startPosition.y;
-
-						v3H.y = fH;
+						v3H.y = startPosition.y;
 						this.transform.position = v3H;
 					}
 					audio.Play();
@@ -179,17 +171,13 @@ public class COD_PuzzlePiece : MonoBehaviour {
 				}else{
 					if (transform.position.x <= startPosition.x-6.25f){
 						var v3L = this.transform.position;
-						var fL = startPosition.x-6.25f;
-
-						v3L.x = fL;
+						v3L.x = startPosition.x-6.25f;
 						this.transform.position = v3L;
 					}
 
 					if (transform.position.x >= startPosition.x){
 						var v3M = this.transform.position;
-						var fM = startPosition.x;
-
-						v3M.x = fM;
+						v3M.x = startPosition.x;
 						this.transform.position = v3M;
 					}
 					audio.Play();
@@ -209,17 +197,13 @@ public class COD_PuzzlePiece : MonoBehaviour {
 				}else{
 					if (transform.position.x >= startPosition.x+6.25f){
 						var v3T = this.transform.position;
-						var fT = startPosition.x+6.25f;
-
-						v3T.x = fT;
+						v3T.x = startPosition.x+6.25f;
 						this.transform.position = v3T;
 					}
 
 					if (transform.position.x <= startPosition.x){
 						var v3U = this.transform.position;
-						var fU = startPosition.x;
-
-						v3U.x = fU;
+						v3U.x = startPosition.x;
 						this.transform.position = v3U;
 					}
 					audio.Play();
@@ -249,57 +233,41 @@ public class COD_PuzzlePiece : MonoBehaviour {
 
 		if (selected && inputMgrScr.inputDown){
 			if (moveRight){
-				var fL = transform.position.x - pMScr.normDelta.x;
 				var v3L = this.transform.position;
-
-				v3L.x = fL;
+				v3L.x = transform.position.x - pMScr.normDelta.x;
 				this.transform.position = v3L;
 
-				var fM = Mathf.Clamp(transform.position.x, startPosition.x, startPosition.x+6.25f);
 				var v3M = this.transform.position;
-
-				v3M.x = fM;
+				v3M.x = Mathf.Clamp(transform.position.x, startPosition.x, startPosition.x+6.25f);
 				this.transform.position = v3M;
 			}
 
 			if (moveLeft){
-				var fO = transform.position.x - pMScr.normDelta.x;
 				var v3O = this.transform.position;
-
-				v3O.x = fO;
+				v3O.x = transform.position.x - pMScr.normDelta.x;
 				this.transform.position = v3O;
 
-				var fP = Mathf.Clamp(transform.position.x, startPosition.x - 6.25f, startPosition.x);
 				var v3P = this.transform.position;
-
-				v3P.x = fP;
+				v3P.x = Mathf.Clamp(transform.position.x, startPosition.x - 6.25f, startPosition.x);
 				this.transform.position = v3P;
 			}
 
 			if (moveUp){
-				var fR = transform.position.y - pMScr.normDelta.y;
 				var v3R = this.transform.position;
-
-				v3R.y = fR;
+				v3R.y = transform.position.y - pMScr.normDelta.y;
 				this.transform.position = v3R;
 
-				var fS = Mathf.Clamp(transform.position.y, startPosition.y, startPosition.y+6.25f);
 				var v3S = this.transform.position;
-
-				v3S.y = fS;
+				v3S.y = Mathf.Clamp(transform.position.y, startPosition.y, startPosition.y+6.25f);
 				this.transform.position = v3S;
 			}
 			if (moveDown){
-				var fU = transform.position.y - pMScr.normDelta.y;
 				var v3U = this.transform.position;
-
-				v3U.y = fU;
+				v3U.y = transform.position.y - pMScr.normDelta.y;
 				this.transform.position = v3U;
 
-				var fV = Mathf.Clamp(transform.position.y, startPosition.y - 6.25f, startPosition.y);
 				var v3V = this.transform.position;
-
-				v3V.y = fV;
+				v3V.y = Mathf.Clamp(transform.position.y, startPosition.y - 6.25f, startPosition.y);
 				this.transform.position = v3V;
 			}
 		}
@@ -309,16 +277,12 @@ public class COD_PuzzlePiece : MonoBehaviour {
 			if (moveUp){
 
 				if (transform.position.y >= startPosition.y+6.24f){
-					var fA = startPosition.y + 6.25f;
 					var v3A = this.transform.position;
-
-					v3A.y = fA;
+					v3A.y = startPosition.y + 6.25f;
 					this.transform.position = v3A;
 
-					var fB = Mathf.Clamp(transform.position.y, startPosition.y, startPosition.y+6.25f);
 					var v3B = this.transform.position;
-
-					v3B.y = fB;
+					v3B.y = Mathf.Clamp(transform.position.y, startPosition.y, startPosition.y+6.25f);
 					this.transform.position = v3B;
 
 					audio.Play();
@@ -329,38 +293,28 @@ public class COD_PuzzlePiece : MonoBehaviour {
 				if (transform.position.y < startPosition.y+6.25f){
 					if ((startPosition.y+6.25f-transform.position.y) <= 4.125f){
 
-						var fC = transform.position.y + 20*Time.deltaTime;
 						var v3C = this.transform.position;
-
-						v3C.y = fC;
+						v3C.y = transform.position.y + 20*Time.deltaTime;
 						this.transform.position = v3C;
 
-						var fD = Mathf.Clamp(transform.position.y, startPosition.y, startPosition.y+6.25f);
 						var v3D = this.transform.position;
-
-						v3D.y = fD;
+						v3D.y = Mathf.Clamp(transform.position.y, startPosition.y, startPosition.y+6.25f);
 						this.transform.position = v3D;
 
 
 					}else {
 
-						var fE = transform.position.y - 20*Time.deltaTime;
 						var v3E = this.transform.position;
-
-						v3E.y = fE;
+						v3E.y = transform.position.y - 20*Time.deltaTime;
 						this.transform.position = v3E;
 
-						var fF = Mathf.Clamp(transform.position.y, startPosition.y, startPosition.y+6.25f);
 						var v3F = this.transform.position;
-
-						v3F.y = fF;
+						v3F.y = Mathf.Clamp(transform.position.y, startPosition.y, startPosition.y+6.25f);
 						this.transform.position = v3F;
 
 						if (transform.position.y <= startPosition.y){
-							var fG = startPosition.y;
 							var v3G = this.transform.position;
-
-							v3G.y = fG;
+							v3G.y = startPosition.y;
 							this.transform.position = v3G;
 
 							audio.Play();
@@ -375,16 +329,12 @@ public class COD_PuzzlePiece : MonoBehaviour {
 			if (moveDown){
 
 				if (transform.position.y <= startPosition.y-6.24f){
-					var fA = startPosition.y - 6.25f;
 					var v3A = this.transform.position;
-
-					v3A.y = fA;
+					v3A.y = startPosition.y - 6.25f;
 					this.transform.position = v3A;
 
-					var fB = Mathf.Clamp(transform.position.y, startPosition.y - 6.25f, startPosition.y);
 					var v3B = this.transform.position;
-
-					v3B.y = fB;
+					v3B.y = Mathf.Clamp(transform.position.y, startPosition.y - 6.25f, startPosition.y);
 					this.transform.position = v3B;
 
 					audio.Play();
@@ -395,38 +345,28 @@ public class COD_PuzzlePiece : MonoBehaviour {
 				if (transform.position.y > startPosition.y-6.25f){
 					if ((startPosition.y-6.25f-transform.position.y) >= -4.125f){
 
-						var fC = transform.position.y - 20*Time.deltaTime;
 						var v3C = this.transform.position;
-
-						v3C.y = fC;
+						v3C.y = transform.position.y - 20*Time.deltaTime;
 						this.transform.position = v3C;
 
-						var fD = Mathf.Clamp(transform.position.y, startPosition.y - 6.25f, startPosition.y);
 						var v3D = this.transform.position;
-
-						v3D.y = fD;
+						v3D.y = Mathf.Clamp(transform.position.y, startPosition.y - 6.25f, startPosition.y);
 						this.transform.position = v3D;
 
 
 					}else {
 
-						var fE = transform.position.y + 20*Time.deltaTime;
 						var v3E = this.transform.position;
-
-						v3E.y = fE;
+						v3E.y = transform.position.y + 20*Time.deltaTime;
 						this.transform.position = v3E;
 
-						var fF = Mathf.Clamp(transform.position.y, startPosition.y - 6.25f, startPosition.y);
 						var v3F = this.transform.position;
-
-						v3F.y = fF;
+						v3F.y = Mathf.Clamp(transform.position.y, startPosition.y - 6.25f, startPosition.y);
 						this.transform.position = v3F;
 
 						if (transform.position.y >= startPosition.y){
-							var fG = startPosition.y;
 							var v3G = this.transform.position;
-
-							v3G.y = fG;
+							v3G.y = startPosition.y;
 							this.transform.position = v3G;
 
 							audio.Play();
@@ -441,16 +381,12 @@ public class COD_PuzzlePiece : MonoBehaviour {
 			if (moveLeft){
 
 				if (transform.position.x <= startPosition.x-6.24f){
-					var fA = startPosition.x - 6.25f;
 					var v3A = this.transform.position;
-
-					v3A.x = fA;
+					v3A.x = startPosition.x - 6.25f;
 					this.transform.position = v3A;
 
-					var fB = Mathf.Clamp(transform.position.x, startPosition.x - 6.25f, startPosition.x);
 					var v3B = this.transform.position;
-
-					v3B.x = fB;
+					v3B.x = Mathf.Clamp(transform.position.x, startPosition.x - 6.25f, startPosition.x);
 					this.transform.position = v3B;
 
 					audio.Play();
@@ -461,38 +397,28 @@ public class COD_PuzzlePiece : MonoBehaviour {
 				if (transform.position.x > startPosition.x-6.25f){
 					if ((startPosition.x-6.25f-transform.position.x) >= -4.125f){
 
-						var fC = transform.position.x - 20*Time.deltaTime;
 						var v3C = this.transform.position;
-
-						v3C.x = fC;
+						v3C.x = transform.position.x - 20*Time.deltaTime;
 						this.transform.position = v3C;
 
-						var fD = Mathf.Clamp(transform.position.x, startPosition.x - 6.25f, startPosition.x);
 						var v3D = this.transform.position;
-
-						v3D.x = fD;
+						v3D.x = Mathf.Clamp(transform.position.x, startPosition.x - 6.25f, startPosition.x);
 						this.transform.position = v3D;
 
 
 					}else {
 
-						var fE = transform.position.x + 20*Time.deltaTime;
 						var v3E = this.transform.position;
-
-						v3E.x = fE;
+						v3E.x = transform.position.x + 20*Time.deltaTime;
 						this.transform.position = v3E;
 
-						var fF = Mathf.Clamp(transform.position.x, startPosition.x - 6.25f, startPosition.x);
 						var v3F = this.transform.position;
-
-						v3F.x = fF;
+						v3F.x = Mathf.Clamp(transform.position.x, startPosition.x - 6.25f, startPosition.x);
 						this.transform.position = v3F;
 
 						if (transform.position.x >= startPosition.x){
-							var fG = startPosition.x;
 							var v3G = this.transform.position;
-
-							v3G.x = fG;
+							v3G.x = startPosition.x;
 							this.transform.position = v3G;
 
 							audio.Play();
@@ -507,10 +433,8 @@ public class COD_PuzzlePiece : MonoBehaviour {
 			if (moveRight){
 
 				if (transform.position.x >= startPosition.x+6.24f){
-					var fA = startPosition.x + 6.25f;
 					var v3A = this.transform.position;
-
-					v3A.x = fA;
+					v3A.x = startPosition.x + 6.25f;
 					this.transform.position = v3A;
 
 					audio.Play();
@@ -521,38 +445,28 @@ public class COD_PuzzlePiece : MonoBehaviour {
 				if (transform.position.x < startPosition.x+6.25f){
 					if ((startPosition.x+6.25f-transform.position.x) <= 4.125f){
 
-						var fC = transform.position.x + 20*Time.deltaTime;
 						var v3C = this.transform.position;
-
-						v3C.x = fC;
+						v3C.x = transform.position.x + 20*Time.deltaTime;
 						this.transform.position = v3C;
 
-						var fD = Mathf.Clamp(transform.position.x, startPosition.x, startPosition.x + 6.25f);
 						var v3D = this.transform.position;
-
-						v3D.x = fD;
+						v3D.x = Mathf.Clamp(transform.position.x, startPosition.x, startPosition.x + 6.25f);
 						this.transform.position = v3D;
 
 
 					}else {
 
-						var fE = transform.position.x - 20*Time.deltaTime;
 						var v3E = this.transform.position;
-
-						v3E.x = fE;
+						v3E.x = transform.position.x - 20*Time.deltaTime;
 						this.transform.position = v3E;
 
-						var fF = Mathf.Clamp(transform.position.x, startPosition.x, startPosition.x + 6.25f);
 						var v3F = this.transform.position;
-
-						v3F.x = fF;
+						v3F.x = Mathf.Clamp(transform.position.x, startPosition.x, startPosition.x + 6.25f);
 						this.transform.position = v3F;
 
 						if (transform.position.x <= startPosition.x){
-							var fG = startPosition.x;
 							var v3G = this.transform.position;
-
-							v3G.x = fG;
+							v3G.x = startPosition.x;
 							this.transform.position = v3G;
 
 							audio.Play();

@@ -59,9 +59,8 @@ public class COD_RotatingSquare : MonoBehaviour
 			
 			int max = Mathf.Clamp(diff, 0, 90);
 			
-			float next = current + max;
 			Vector3 uaa = transform.eulerAngles;
-			uaa.z = next;
+			uaa.z = current + max;
 			transform.eulerAngles = uaa;
 			
 			if(max == 90)

@@ -16,9 +16,8 @@ public class COD_FadeCamera: MonoBehaviour{
 	private Transform bbDest;
 
 	public virtual void Start(){
-		float alpha = 0;
 		Color c = renderer.material.color;
-		c.a = alpha;
+		c.a = 0;
 		renderer.material.color = c;
 	}
 	public virtual void  Transition (){
@@ -90,9 +89,8 @@ public class COD_FadeCamera: MonoBehaviour{
 	
 			while(alpha < 1){
 				alpha = Mathf.MoveTowards(alpha, 1, 2 * Time.deltaTime);
-				float a = alpha;
 				Color c = renderer.material.color;
-				c.a = a;
+				c.a = alpha;
 				renderer.material.color = c;
 				yield return null;
 			}		
@@ -104,9 +102,8 @@ public class COD_FadeCamera: MonoBehaviour{
 		alpha = 1;
 		while(alpha > 0){
 			alpha = Mathf.MoveTowards(alpha, 0, 2 * Time.deltaTime);
-			float a = alpha;
 			Color c = renderer.material.color;
-			c.a = a;
+			c.a = alpha;
 			renderer.material.color = c;
 			yield return null;
 		}	

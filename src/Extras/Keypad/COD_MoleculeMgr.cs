@@ -41,9 +41,8 @@ public class COD_MoleculeMgr : MonoBehaviour
 			innerDelta = innerDelta + 70 * Time.deltaTime;
 			innerDelta = Mathf.Clamp(innerDelta, 0, 45);
 			innerRing.transform.Rotate(Vector3.forward * 70 * Time.deltaTime);
-			float tempZ = Mathf.Clamp(innerRing.transform.eulerAngles.z, 0, innerCycle * 45);
 			Vector3 tempRot = innerRing.transform.eulerAngles;
-			tempRot.z = tempZ;
+			tempRot.z = Mathf.Clamp(innerRing.transform.eulerAngles.z, 0, innerCycle * 45);
 			innerRing.transform.eulerAngles = tempRot;
 
 			if (innerDelta == 45)
@@ -51,9 +50,8 @@ public class COD_MoleculeMgr : MonoBehaviour
 				rotateInner = false;
 				innerDelta = 0;
 				innerRing.SendMessage("EndRotating");
-				float ir = Mathf.Round(innerRing.localEulerAngles.z);
 				Vector3 irloc = innerRing.localEulerAngles;
-				irloc.z = ir;
+				irloc.z = Mathf.Round(innerRing.localEulerAngles.z);
 				innerRing.localEulerAngles = irloc;
 			}
 		}
@@ -63,9 +61,8 @@ public class COD_MoleculeMgr : MonoBehaviour
 			middleDelta = middleDelta + 70 * Time.deltaTime;
 			middleDelta = Mathf.Clamp(middleDelta, 0, 45);
 			middleRing.transform.Rotate(Vector3.forward * 70 * Time.deltaTime);
-			float tempZ = Mathf.Clamp(middleRing.transform.eulerAngles.z, 0, middleCycle * 45);
 			Vector3 tempRot = middleRing.transform.eulerAngles;
-			tempRot.z = tempZ;
+			tempRot.z = Mathf.Clamp(middleRing.transform.eulerAngles.z, 0, middleCycle * 45);
 			middleRing.transform.eulerAngles = tempRot;
 
 			if (middleDelta == 45)
@@ -73,9 +70,8 @@ public class COD_MoleculeMgr : MonoBehaviour
 				rotateMiddle = false;
 				middleDelta = 0;
 				middleRing.SendMessage("EndRotating");
-				float mr = Mathf.Round(middleRing.localEulerAngles.z);
 				Vector3 mrloc = middleRing.localEulerAngles;
-				mrloc.z = mr;
+				mrloc.z = Mathf.Round(middleRing.localEulerAngles.z);
 				middleRing.localEulerAngles = mrloc;
 			}
 		}
@@ -85,9 +81,8 @@ public class COD_MoleculeMgr : MonoBehaviour
 			outerDelta = outerDelta + 35 * Time.deltaTime;
 			outerDelta = Mathf.Clamp(outerDelta, 0, 45);
 			outerRing.transform.Rotate(Vector3.forward * 35 * Time.deltaTime);
-			float tempZ = Mathf.Clamp(outerRing.transform.eulerAngles.z, 0, outerCycle * 45);
 			Vector3 tempRot = outerRing.transform.eulerAngles;
-			tempRot.z = tempZ;
+			tempRot.z = Mathf.Clamp(outerRing.transform.eulerAngles.z, 0, outerCycle * 45);
 			outerRing.transform.eulerAngles = tempRot;
 
 			if (outerDelta == 45)
@@ -127,9 +122,8 @@ public class COD_MoleculeMgr : MonoBehaviour
 	{
 		outerPause = true;
 		outerRing.SendMessage("EndRotating");
-		float oc = Mathf.Round(outerRing.localEulerAngles.z);
 		Vector3 ocloc = outerRing.localEulerAngles;
-		ocloc.z = oc;
+		ocloc.z = Mathf.Round(outerRing.localEulerAngles.z);
 		outerRing.localEulerAngles = ocloc;
 		yield return new WaitForSeconds(3);
 		outerCycle++;

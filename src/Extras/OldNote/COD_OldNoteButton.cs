@@ -26,9 +26,8 @@ public class COD_OldNoteButton : MonoBehaviour
 		mesh = ((MeshFilter) indicator.GetComponent(typeof(MeshFilter))).mesh;
 		originalUVs = mesh.uv;
 		SetTextures((int) mgrScr.symbols[currentValue].x, (int) mgrScr.symbols[currentValue].y);
-		float tempX = 0 + 0.62f * posOffset + gap * posOffset;
 		Vector3 tempLocP = transform.localPosition;
-		tempLocP.x = tempX;
+		tempLocP.x = 0 + 0.62f * posOffset + gap * posOffset;
 		transform.localPosition = tempLocP;
 	}
 

@@ -9,9 +9,8 @@ public class COD_OldNoteClose : MonoBehaviour
 	public virtual void Setup(float gap)
 	{
 		mgr = (COD_OldNoteMgr) transform.parent.parent.GetComponent(typeof(COD_OldNoteMgr));
-		float tempX = 0 + 0.62f * posOffset + gap * posOffset;
 		Vector3 tempLocP = transform.localPosition;
-		tempLocP.x = tempX;
+		tempLocP.x = 0 + 0.62f * posOffset + gap * posOffset;
 		transform.localPosition = tempLocP;
 	}
 

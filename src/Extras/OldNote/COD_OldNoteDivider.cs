@@ -7,9 +7,8 @@ public class COD_OldNoteDivider : MonoBehaviour
 
 	public virtual void Setup(float gap)
 	{
-		float tempX = 0 + 0.31f * posOffset + gap / 2 * posOffset;
 		Vector3 tempLocP = transform.localPosition;
-		tempLocP.x = tempX;
+		tempLocP.x = 0 + 0.31f * posOffset + gap / 2 * posOffset;
 		transform.localPosition = tempLocP;
 	}
 

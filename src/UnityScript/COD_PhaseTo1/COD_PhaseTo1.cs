@@ -17,9 +17,8 @@ public class COD_PhaseTo1 : MonoBehaviour
 		mainCamScr = (COD_SphericalCamera)mainCam.GetComponent(typeof(COD_SphericalCamera));
 		whiteOut.transform.position = new Vector3(0, -200, -38);
 		whiteOut.renderer.material.color = Color.white;
-		int _alpha = 0;
 		Color _colorTemp = whiteOut.renderer.material.color;
-		_colorTemp.a = _alpha;
+		_colorTemp.a = 0;
 		whiteOut.renderer.material.color = _colorTemp;
 	}
 	public void Trigger()

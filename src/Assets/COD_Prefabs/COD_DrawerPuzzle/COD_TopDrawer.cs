@@ -41,21 +41,18 @@ public class COD_TopDrawer : MonoBehaviour
 	public void Update ()
 	{
 		// KEPT ALPHA HERE, BECAUSE THE RENDERED PART IS THIS MAIN DRAWER
-		float c = alpha;
 		Color d = renderer.material.color;
-		d.a = c;
+		d.a = alpha;
 		renderer.material.color = d;
 		
 		if (note != null) {
-			float f = alpha;
 			Color g = note.renderer.material.color;
-			g.a = f;
+			g.a = alpha;
 			note.renderer.material.color = g;
 		}
 		if (nozzle != null) {
-			float i = alpha;
 			Color j = nozzle.renderer.material.color;
-			j.a = i;
+			j.a = alpha;
 			nozzle.renderer.material.color = j;
 		}
 		

@@ -283,7 +283,7 @@ public class COD_InvManager : UnityEngine.MonoBehaviour
 
     public virtual bool CheckItem()
     {
-        bool gotItem = false;
+        bool hasFreeSlot = false;
 
         for (int i = 0; i < UnityScript.Lang.Extensions.get_length(tileArray); i++)
         {
@@ -291,13 +291,13 @@ public class COD_InvManager : UnityEngine.MonoBehaviour
 
             if (!invTile.itemSet)
             {
-                gotItem = true;
+                hasFreeSlot = true;
 
                 break;
             }
         }
 
-        if (gotItem)
+        if (hasFreeSlot)
             return true;
         else
         {
@@ -402,14 +402,14 @@ public class COD_InvManager : UnityEngine.MonoBehaviour
         {
             for (int i = 0; i < UnityScript.Lang.Extensions.get_length(tileArray); i++)
             {
-                string itemName = "item" + i.ToString();
+                string key = "item" + i.ToString();
                 COD_InvTile invTile = (COD_InvTile)tileArray[i].GetComponent(typeof(COD_InvTile));
 
                 if (invTile.itemSet)
-                    UnityEngine.PlayerPrefs.SetString(itemName, invTile.itemName);
+                    UnityEngine.PlayerPrefs.SetString(key, invTile.itemName);
                 else
-                    if (UnityEngine.PlayerPrefs.HasKey(itemName))
-                        UnityEngine.PlayerPrefs.DeleteKey(itemName);
+                    if (UnityEngine.PlayerPrefs.HasKey(key))
+                        UnityEngine.PlayerPrefs.DeleteKey(key);
             }
 
             UnityEngine.PlayerPrefs.Save();

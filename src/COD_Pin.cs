@@ -120,10 +120,10 @@ public class COD_Pin : MonoBehaviour
 		//Movement
 			if (selected == true)
 			{
-				Vector3 uaa = transform.localPosition;
-				uaa.x = uaa.x + pMScript.normDelta.x;
-				uaa.x = Mathf.Clamp(uaa.x, -6.94f, maxLeft);
-				transform.localPosition = uaa;
+				Vector3 pos = transform.localPosition;
+				pos.x = pos.x + pMScript.normDelta.x;
+				pos.x = Mathf.Clamp(pos.x, -6.94f, maxLeft);
+				transform.localPosition = pos;
 			}
 			
 			if(selected == false && dropped == true)

@@ -199,9 +199,9 @@ public class COD_RotatingPuzzle : MonoBehaviour
 	 public virtual void  ForceRenderers (){
 		Component[] renderers = GetComponentsInChildren(typeof(Renderer));
 		
-		foreach (Renderer uaa in renderers)
+		foreach (Renderer r in renderers)
 		{
-			uaa.enabled = true;
+			r.enabled = true;
 		}
 	}
 	

@@ -23,9 +23,9 @@ public class COD_RotatingSquare : MonoBehaviour
 	public virtual void  Start (){
 		// Round rotation down to whole degrees
 		float roundZ = Mathf.Floor(transform.eulerAngles.z);
-		Vector3 uaa = transform.eulerAngles;
-		uaa.z = roundZ;
-		transform.eulerAngles = uaa;
+		Vector3 angles = transform.eulerAngles;
+		angles.z = roundZ;
+		transform.eulerAngles = angles;
 		
 		diff = 0;
 		
@@ -59,9 +59,9 @@ public class COD_RotatingSquare : MonoBehaviour
 			
 			int max = Mathf.Clamp(diff, 0, 90);
 			
-			Vector3 uaa = transform.eulerAngles;
-			uaa.z = current + max;
-			transform.eulerAngles = uaa;
+			Vector3 angles = transform.eulerAngles;
+			angles.z = current + max;
+			transform.eulerAngles = angles;
 			
 			if(max == 90)
 			{

@@ -17,15 +17,15 @@ public class COD_TextManager : MonoBehaviour
         contents.gameObject.SetActive( true );
         
         textMesh.text = textWrap.Wrap(nt);
-        Renderer l = (Renderer)textMesh.GetComponent(typeof(Renderer));
+        Renderer textRenderer = (Renderer)textMesh.GetComponent(typeof(Renderer));
         Vector3 pos = bot.transform.localPosition;
-        pos.y = -0.1f - l.bounds.size.y;
+        pos.y = -0.1f - textRenderer.bounds.size.y;
         bot.transform.localPosition = pos;
         
         Mesh mesh = ((MeshFilter)mid.transform.GetComponent(typeof(MeshFilter))).mesh; 
         Vector3[] vert = mesh.vertices;
-        vert[0].y = -l.bounds.size.y;
-        vert[1].y = -l.bounds.size.y;
+        vert[0].y = -textRenderer.bounds.size.y;
+        vert[1].y = -textRenderer.bounds.size.y;
         mesh.vertices = vert;
         mesh.RecalculateNormals();
         mesh.RecalculateBounds();

@@ -32,13 +32,13 @@ public class COD_FadeCamera: MonoBehaviour{
 		dest.SendMessage("ShowPlanes", SendMessageOptions.DontRequireReceiver);
 		
 		if(origin.tag == "NonRoot" && dest.tag != "RootOverride" && dest.tag != "NonRoot" && dest.tag != "MainCamPos"){
-			COD_DestOverride temp = (COD_DestOverride)dest.GetComponent(typeof(COD_DestOverride));
-			bbDest = temp.dest.transform;
+			COD_DestOverride destOverride = (COD_DestOverride)dest.GetComponent(typeof(COD_DestOverride));
+			bbDest = destOverride.dest.transform;
 			overrideBackButton = true;
 		}	
 		if(origin.tag == "RootOverride"){
-			COD_RootOverride temp = (COD_RootOverride)origin.GetComponent(typeof(COD_RootOverride));
-			bbDest = temp.previousBBTarget;
+			COD_RootOverride rootOverride = (COD_RootOverride)origin.GetComponent(typeof(COD_RootOverride));
+			bbDest = rootOverride.previousBBTarget;
 			overrideBackButton = true;
 		}
 		

@@ -93,8 +93,8 @@ public class COD_InvTile : MonoBehaviour{
 		
 		public virtual void Release(){
 			if(manager.down == true){
-				var iNum = manager.Up();
-				if(iNum < 5){
+				var dragDelta = manager.Up();
+				if(dragDelta < 5){
 					selector.renderer.enabled = manager.SelectItem(this);
 				}
 			}

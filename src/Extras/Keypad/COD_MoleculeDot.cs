@@ -180,9 +180,9 @@ public class COD_MoleculeDot : MonoBehaviour
 		{
 			speed = speed + 10 * Time.deltaTime;
 			transform.localPosition = Vector3.Lerp(transform.localPosition, new Vector3(0, 0, 0), speed * Time.deltaTime);
-			float temp = Vector3.Distance(transform.localPosition, new Vector3(0, 0, 0));
+			float distance = Vector3.Distance(transform.localPosition, new Vector3(0, 0, 0));
 
-			if (temp < 0.01f)
+			if (distance < 0.01f)
 			{
 				transform.localPosition = new Vector3(0, 0, 0);
 				speed = 0;

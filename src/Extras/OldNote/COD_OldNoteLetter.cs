@@ -5,7 +5,7 @@ using System.Collections;
 public class COD_OldNoteLetter : MonoBehaviour
 {
 	public int defNo;
-	float greenValue;
+	float fadeValue;
 	COD_OldNoteMgr mgr;
 	float length = 1f;
 	float height = 1f;
@@ -41,24 +41,24 @@ public class COD_OldNoteLetter : MonoBehaviour
 
 	public virtual IEnumerator FadeOut()
 	{
-		greenValue = 1f;
+		fadeValue = 1f;
 
-		while (greenValue > 0)
+		while (fadeValue > 0)
 		{
 			foreach (Transform tgt in transform) 
 			{
 				Color colorR = tgt.renderer.material.color;
-				colorR.r = greenValue * 1;
+				colorR.r = fadeValue * 1;
 				tgt.renderer.material.color = colorR;
 				Color colorG = tgt.renderer.material.color;
-				colorG.g = greenValue * 0.250f;
+				colorG.g = fadeValue * 0.250f;
 				tgt.renderer.material.color = colorG;
 				Color colorB = tgt.renderer.material.color;
-				colorB.b = greenValue * 0.250f;
+				colorB.b = fadeValue * 0.250f;
 				tgt.renderer.material.color = colorB;
 			}
 
-			greenValue = greenValue - 3 * Time.deltaTime;
+			fadeValue = fadeValue - 3 * Time.deltaTime;
 			yield return null;
 		}
 

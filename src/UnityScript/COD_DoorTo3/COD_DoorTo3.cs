@@ -19,8 +19,8 @@ public class COD_DoorTo3 : MonoBehaviour
 			PlayerPrefs.SetFloat("L3CX", 0);
 			PlayerPrefs.SetFloat("L3CY", 0);
 			loadingScreen = (GameObject)Object.Instantiate(loadingScreen, new Vector3(0, -200, -39), Quaternion.identity);
-			COD_LoadScreen _loadScreen = loadingScreen.GetComponent<COD_LoadScreen>();
-			StartCoroutine(_loadScreen.Load(3, audio.clip.length));
+			COD_LoadScreen loadScreen = loadingScreen.GetComponent<COD_LoadScreen>();
+			StartCoroutine(loadScreen.Load(3, audio.clip.length));
 			audio.volume = 0.01f * COD_GameManager.soundVolume;
 			audio.Play();
 		}

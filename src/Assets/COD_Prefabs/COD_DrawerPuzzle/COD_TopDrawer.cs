@@ -41,19 +41,19 @@ public class COD_TopDrawer : MonoBehaviour
 	public void Update ()
 	{
 		// KEPT ALPHA HERE, BECAUSE THE RENDERED PART IS THIS MAIN DRAWER
-		Color d = renderer.material.color;
-		d.a = alpha;
-		renderer.material.color = d;
+		Color drawerColor = renderer.material.color;
+		drawerColor.a = alpha;
+		renderer.material.color = drawerColor;
 		
 		if (note != null) {
-			Color g = note.renderer.material.color;
-			g.a = alpha;
-			note.renderer.material.color = g;
+			Color noteColor = note.renderer.material.color;
+			noteColor.a = alpha;
+			note.renderer.material.color = noteColor;
 		}
 		if (nozzle != null) {
-			Color j = nozzle.renderer.material.color;
-			j.a = alpha;
-			nozzle.renderer.material.color = j;
+			Color nozzleColor = nozzle.renderer.material.color;
+			nozzleColor.a = alpha;
+			nozzle.renderer.material.color = nozzleColor;
 		}
 		
 		if (fading) {
